@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class EnableHelper : MonoBehaviour {
+	
+	public enum Type {
+		ADReminder
+	}
+	
+	public Type type;
+	
+	void OnEnable() {
+		Type type = this.type;
+		switch (type) {
+		case Type.ADReminder:
+			if (PurchaseManager.Instance.PurchaseMade || PlayerPrefs.GetInt("UnlockAll") == 1) {
+				gameObject.active = false;
+			}
+			break;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class TextController : MonoBehaviour
+{
+	public SpriteText GOscore, GOdamage, GOcash;
+	public SpriteText continueText;
+	// Use this for initialization
+	void Start () 
+	{
+		// Registers itself so TextManager can reach these texts; TextManager calls need this to
+		// have run first.
+		DallaVo.SingletonBase<TextManager>.Instance.TextController = this;
+	}
+}

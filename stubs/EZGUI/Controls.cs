@@ -20,10 +20,11 @@ public class UIButton : MonoBehaviour
 		get { return Engine.frameCount == releasedFrame ? CONTROL_STATE.RELEASED : CONTROL_STATE.NORMAL; }
 	}
 
-	/// <summary>The player lifts a finger from the button this frame.</summary>
+	/// <summary>The player lifts a finger from the button on the coming frame; the button reads
+	/// RELEASED on the frame after it.</summary>
 	public void Tap()
 	{
-		releasedFrame = Engine.frameCount + 1;
+		releasedFrame = Engine.frameCount + 2;
 	}
 
 	/// <summary>The player presses the button: its linked method goes to its script.</summary>
@@ -106,23 +107,23 @@ public class UIPanelBase : MonoBehaviour
 
 	public EZTransition GetTransition(UIPanelManager.SHOW_MODE mode) { return bringIn; }
 
-	/// <summary>Activates the panel, tells its scripts it appears and runs the transition's end
-	/// delegates.</summary>
+	/// <summary>Activates the panel and all in it, tells its scripts it appears and runs the
+	/// transition's end delegates.</summary>
 	public void BringIn()
 	{
 		System.Console.WriteLine("[panel] " + name);
-		gameObject.SetActive(true);
+		gameObject.SetActiveRecursively(true);
 		gameObject.SendMessage("PanelWillAppear");
 		bringIn.End();
 	}
 
-	/// <summary>Tells the panel's scripts it goes and deactivates it.</summary>
+	/// <summary>Tells the panel's scripts it goes and deactivates it and all in it.</summary>
 	public void Dismiss()
 	{
 		if (!gameObject.activeSelf)
 			return;
 		gameObject.SendMessage("PanelWillDisappear");
-		gameObject.SetActive(false);
+		gameObject.SetActiveRecursively(false);
 	}
 }
 

@@ -23,6 +23,9 @@ namespace UnityEngine
 
 		public static int frameCount { get; private set; }
 
+		/// <summary>How many levels have loaded since the start.</summary>
+		public static int levelLoads { get; private set; }
+
 		/// <summary>Registers a level; its index is the order of registration.</summary>
 		public static void AddLevel(string name, Action build) { levels.Add((name, build)); }
 
@@ -218,14 +221,15 @@ namespace UnityEngine
 				DestroyNow(go);
 			destroyQueue.Clear();
 			int index = levels.FindIndex(l => l.name == name);
+			levelLoads++;
 			Application.loadedLevel = index;
 			Application.loadedLevelName = name;
 			Time.timeSinceLevelLoad = 0;
 			Loading = true;
 			try { levels[index].build(); }
 			finally { Loading = false; }
-			foreach (GameObject root in scene.Where(g => g.transform.parent == null && g.activeSelf).ToArray())
-				Lifecycle.Activate(root);
+			foreach (GameObject go in scene.Where(g => g.activeSelf).ToArray())
+				Lifecycle.Activate(go);
 			if (operation != null)
 				operation.isDone = true;
 		}

@@ -87,8 +87,7 @@ namespace UnityEngine
 			Send(m, "OnDisable", null);
 		}
 
-		/// <summary>The object has become active in the hierarchy: its scripts and its active
-		/// children's wake.</summary>
+		/// <summary>The object has become active: its scripts wake.</summary>
 		internal static void Activate(GameObject go)
 		{
 			if (!go.registered || Engine.Loading)
@@ -96,9 +95,6 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 				if (go.activeInHierarchy)
 					Wake(c);
-			foreach (Transform child in go.transform.children.ToArray())
-				if (child.gameObject.activeSelf)
-					Activate(child.gameObject);
 		}
 
 		internal static void Deactivate(GameObject go)
@@ -111,9 +107,6 @@ namespace UnityEngine
 					Disable(m);
 					Coroutines.StopAll(m);
 				}
-			foreach (Transform child in go.transform.children.ToArray())
-				if (child.gameObject.activeSelf)
-					Deactivate(child.gameObject);
 		}
 
 		static bool Serialized(FieldInfo f)
@@ -182,8 +175,9 @@ namespace UnityEngine
 			copy.transform.position = position ?? source.transform.position;
 			copy.transform.rotation = rotation ?? source.transform.rotation;
 			Engine.RegisterTree(copy);
-			if (copy.activeSelf)
-				Lifecycle.Activate(copy);
+			foreach (GameObject go in map.Values.OfType<GameObject>())
+				if (go.activeSelf)
+					Lifecycle.Activate(go);
 			return original is GameObject ? copy : map[original];
 		}
 

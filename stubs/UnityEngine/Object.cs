@@ -92,14 +92,12 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components[0]; } }
 
+		/// <summary>As in the engine version the scripts were written for, an object's active flag is
+		/// its own: an inactive parent does not hide its active children, and SetActiveRecursively
+		/// sets the flag on all of them.</summary>
 		public bool activeInHierarchy
 		{
-			get
-			{
-				if (destroyed || !activeSelf) return false;
-				Transform parent = transform.parent;
-				return parent == null || parent.gameObject.activeInHierarchy;
-			}
+			get { return activeSelf && !destroyed; }
 		}
 
 		public bool active
@@ -112,11 +110,9 @@ namespace UnityEngine
 		{
 			if (activeSelf == value || destroyed)
 				return;
-			bool wasActive = activeInHierarchy;
 			activeSelf = value;
-			bool isActive = activeInHierarchy;
-			if (!wasActive && isActive) Lifecycle.Activate(this);
-			else if (wasActive && !isActive) Lifecycle.Deactivate(this);
+			if (value) Lifecycle.Activate(this);
+			else Lifecycle.Deactivate(this);
 		}
 
 		public void SetActiveRecursively(bool state)

@@ -23,7 +23,6 @@ namespace UnityEngine
 			{
 				Vector3 p = position;
 				Quaternion r = rotation;
-				bool wasActive = gameObject.activeInHierarchy;
 				if (parentTransform != null)
 					parentTransform.children.Remove(this);
 				parentTransform = value;
@@ -31,9 +30,6 @@ namespace UnityEngine
 					value.children.Add(this);
 				position = p;
 				rotation = r;
-				bool isActive = gameObject.activeInHierarchy;
-				if (!wasActive && isActive) Lifecycle.Activate(gameObject);
-				else if (wasActive && !isActive) Lifecycle.Deactivate(gameObject);
 			}
 		}
 

@@ -100,8 +100,9 @@ namespace Example
 			});
 		}
 
-		/// <summary>The four building plots, each where a road leaves the crossing.</summary>
-		static readonly Vector3[] Plots = { new Vector3(60, 0, -6), new Vector3(6, 0, 60), new Vector3(-60, 0, 6), new Vector3(-6, 0, -60) };
+		/// <summary>The four building plots, each where a lane leaves the crossing, past its end; a
+		/// parked car stands before each.</summary>
+		static readonly Vector3[] Plots = { new Vector3(70, 0, -6), new Vector3(6, 0, 70), new Vector3(-70, 0, 6), new Vector3(-6, 0, -70) };
 
 		static GameObject Effect(string name)
 		{
@@ -189,7 +190,7 @@ namespace Example
 			GameObject station = Obj("Gas Station", null, Plots[1].x, 0, Plots[1].z);
 			for (int i = 0; i < 2; i++)
 			{
-				GameObject pump = Obj("Pump " + (i + 1), station, i * 6 - 3, 0, -4);
+				GameObject pump = Obj("Pump " + (i + 1), station, -3, 0, i * 6 - 4);
 				Box(pump, 2, 3, 2, 1.5f);
 				Renderer(pump);
 				Add<PetrolStationExplosion>(pump, p => { p.explosion = pumpExplosion; p.smoke = smoke; p.fire = flames; });
@@ -374,8 +375,8 @@ namespace Example
 			foreach (bool isScore in new[] { true, false })
 				records.Add(Add<GameOverRecordImage>(Packed(isScore ? "New Score Record" : "New Damage Record", gameOver.gameObject, "Record").gameObject, r => r.score = isScore));
 
-			var spawnersOne = new List<GameObject> { Parked("Parked Car 1", -20, -8).gameObject, Parked("Parked Car 2", -30, -8).gameObject };
-			var spawnersTwo = new List<GameObject> { Parked("Parked Car 3", 20, 8).gameObject, Parked("Parked Car 4", 30, 8).gameObject };
+			var spawnersOne = new List<GameObject> { Parked("Parked Car 1", 60, -3).gameObject, Parked("Parked Car 2", -60, 3).gameObject };
+			var spawnersTwo = new List<GameObject> { Parked("Parked Car 3", 3, 60).gameObject, Parked("Parked Car 4", -3, -60).gameObject };
 			Add<ParkedCarUpgrades>(Obj("Parked Cars"), p => { p.UpgradeListOne = spawnersOne; p.UpgradeListTwo = spawnersTwo; });
 
 			SpecialEffectsManager effects = Add<SpecialEffectsManager>(Obj("Special Effects", null, 0, -20, 0), s =>
@@ -396,9 +397,9 @@ namespace Example
 				Lane("Lane 3", 3, 3, 0, -90, false, emergencies),
 				Lane("Lane 4", 4, -3, 0, 90, false, emergencies)
 			};
-			GameObject emergencyZone = Obj("Emergency Zone", null, -10, 0, 0);
+			GameObject emergencyZone = Obj("Emergency Zone");
 			emergencyZone.tag = "EmergencyCollider";
-			Box(emergencyZone, 30, 4, 10, 1, true);
+			Box(emergencyZone, 40, 4, 10, 1, true);
 
 			GameObject managerObject = Obj("Game Manager");
 			Add<AudioSource>(managerObject);

@@ -67,6 +67,56 @@ namespace Example
 			return layout;
 		}
 
+		/// <summary>A vehicle as the player sees it: the lights that are on, and the wreck's state.</summary>
+		static string Vehicle(VehicleController v)
+		{
+			string text = v.name.Replace("(Clone)", "");
+			string[] lights = v.GetComponentsInChildren().Where(r => r.gameObject != v.gameObject && r.enabled && r.gameObject.activeInHierarchy
+				&& r.gameObject.GetComponent<VehicleController>() == null).Select(r => r.name).ToArray();
+			if (lights.Length > 0)
+				text += " lights " + string.Join(", ", lights);
+			if (v.damage > 0)
+				text += " damage " + F(v.damage);
+			if (v.isOnFire)
+				text += " on fire";
+			if (v.hasExploded)
+				text += " exploding";
+			if (!v.isUnderLaneControl)
+				text += " wrecked";
+			return text;
+		}
+
+		static Renderer[] GetComponentsInChildren(this Component c)
+		{
+			return Descendants(c.transform).Select(t => t.GetComponent<Renderer>()).Where(r => r != null).ToArray();
+		}
+
+		static System.Collections.Generic.IEnumerable<Transform> Descendants(Transform t)
+		{
+			foreach (Transform child in t)
+			{
+				yield return child;
+				foreach (Transform d in Descendants(child))
+					yield return d;
+			}
+		}
+
+		/// <summary>A building or a part of one that the round acts on, and what happened to it.</summary>
+		static string Building(GameObject g)
+		{
+			if (g.name.StartsWith("Default Building"))
+				return g.name.Replace("(Clone)", "");
+			ExplosiveObject explosive = g.GetComponent<ExplosiveObject>();
+			if (explosive != null)
+				return g.name.Replace("(Clone)", "") + (explosive.particleParent.active ? " hit" : "");
+			PetrolStationExplosion pump = g.GetComponent<PetrolStationExplosion>();
+			if (pump != null)
+				return g.name + (pump.hit ? " hit" : "");
+			if (g.GetComponent<CraneFall>() != null)
+				return g.name + (g.rigidbody.isKinematic ? " standing" : " fallen");
+			return null;
+		}
+
 		/// <summary>The round: lanes, lights, camera and effects.</summary>
 		static void Round(GameObject[] visible)
 		{
@@ -78,6 +128,9 @@ namespace Example
 			Console.WriteLine("round: " + (gm.GameOver ? (gm.TrafficJam ? "over, traffic jam" : "over, crash") : "playing")
 				+ ", score " + gm.score + ", damage $" + gm.damageScore + ", time x" + F(Time.timeScale));
 			Console.WriteLine("lanes: " + lanes);
+			Console.WriteLine("vehicles: " + string.Join(" | ", visible.Where(g => g.transform.parent == null)
+				.Select(g => g.GetComponent<VehicleController>()).Where(v => v != null).Select(Vehicle)));
+			Console.WriteLine("buildings: " + string.Join(" | ", visible.Select(Building).Where(b => b != null)));
 			Camera camera = CameraManager.Instance.Controller ? CameraManager.Instance.Controller.currentCamera : null;
 			if (camera != null)
 				Console.WriteLine("camera: " + camera.name + (camera.GetComponent<Animation>()?.isPlaying == true ? " (animating)" : "")

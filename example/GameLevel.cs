@@ -219,7 +219,7 @@ namespace Example
 			Body(crane, 8000, true);
 			GameObject wire = Obj("Wire", crane, 9, -5, 0);
 			Add<CraneFall>(crane, c => { c.joint = joint; c.wire = wire; });
-			GameObject ball = Obj("wrecking ball", crane, 9, -9, 4);
+			GameObject ball = Obj("wrecking ball", site, 3, 0, 4);
 			ball.tag = "WreckingBall";
 			Box(ball, 2, 2, 2, 1);
 			Body(ball, 10000, true);

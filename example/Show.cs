@@ -133,8 +133,8 @@ namespace Example
 			Console.WriteLine("buildings: " + string.Join(" | ", visible.Select(Building).Where(b => b != null)));
 			Camera camera = CameraManager.Instance.Controller ? CameraManager.Instance.Controller.currentCamera : null;
 			if (camera != null)
-				Console.WriteLine("camera: " + camera.name + (camera.GetComponent<Animation>()?.isPlaying == true ? " (animating)" : "")
-					+ ", light " + gm.mainSceneLight.color);
+				Console.WriteLine("camera: " + camera.name + ", main camera " + (gm.mainTrafficCamera.GetComponent<Animation>().isPlaying ? "animating, " : "")
+					+ "fov " + F(gm.mainTrafficCamera.fov) + ", light " + gm.mainSceneLight.color);
 			string[] kinds = { "Flames", "Smoke", "Big Explosion", "Reward Items", "Firework Trail", "Burst" };
 			var effects = kinds.Select(k => (k, visible.Count(g => g.name.StartsWith(k) && (g.GetComponent<ParticleEmitter>()?.emit ?? true))))
 				.Where(e => e.Item2 > 0).Select(e => e.Item2 + " " + e.k);

@@ -449,7 +449,7 @@ public class LaneController : MonoBehaviour
 				allowedVehicles.Add(gameManager.allowedVehicles[i]);
 		}
 		
-		allowedVehiclesNoEmergency = allowedVehicles;
+		allowedVehiclesNoEmergency = new ArrayList(allowedVehicles);
 		
 		AddPaidForVehicles();
 	}

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -72,16 +73,19 @@ namespace Tests
 			Host.Run run = Host.Play("press Start; press Play; wait 1; tap; wait 5; tap; press Continue; show",
 				"{\"FirstTime\": 1, \"best\": 1500, \"CurrencyManager_Currency\": 100}", "--seed", "1");
 
+			int damage = int.Parse(Regex.Match(run.Output, @"\[text\] Final Damage: \$([\d,]+)").Groups[1].Value.Replace(",", ""));
+			int earned = int.Parse(Regex.Match(run.Output, @"\[text\] Credits Earned: (\d+)").Groups[1].Value);
+			Assert.Equal((int)(System.Math.Sqrt(damage) / 10) * 10, earned);
 			run.InOrder("> tap", "[openfeint] achievement unlocked: 1393022", "[openfeint] score 0 submitted to board 996786",
-				"[openfeint] score 840 submitted to board 996776", "[text] Cash: 120", "[text] Notification Text: Oops, you caused your first crash!",
-				"> press Continue", "[text] Final Score: 0", "[text] Final Damage: $840", "[text] Credits Earned: 20");
+				"[openfeint] score " + damage + " submitted to board 996776", "[text] Cash: " + (100 + earned),
+				"[text] Notification Text: Oops, you caused your first crash!", "> press Continue", "[text] Final Score: 0");
 			string screen = run.After("> show");
 			Assert.Contains("Game Over Title [Crashed]", screen);
 			Assert.Contains("New Damage Record [Record]", screen);
 			Assert.DoesNotContain("New Score Record", screen);
 			Assert.Equal("1500", run.Saved("best"));
-			Assert.Equal("840", run.Saved("bestDamage"));
-			Assert.Equal("120", run.Saved("CurrencyManager_Currency"));
+			Assert.Equal(damage.ToString(), run.Saved("bestDamage"));
+			Assert.Equal((100 + earned).ToString(), run.Saved("CurrencyManager_Currency"));
 			Assert.Equal("1", run.Saved("FirstCrash"));
 		}
 

@@ -34,6 +34,8 @@ namespace Example
 					Console.WriteLine("  " + g.name + " [" + sprite.playing + "]");
 			}
 			Console.WriteLine("buttons: " + Program.ButtonList());
+			foreach (UIScrollList list in visible.Select(g => g.GetComponent<UIScrollList>()).Where(l => l != null && l.Count > 0))
+				Console.WriteLine("list: " + list.name + " at " + (list.SnappedItem == null ? "none" : list.SnappedItem.gameObject.name) + ", " + list.Count + " items");
 			Round(visible);
 			Console.WriteLine("layout: screen " + UnityEngine.Screen.width + "x" + UnityEngine.Screen.height + (DallaVo.NPUtility.IsTablet() ? " tablet" : " phone")
 				+ ", scale " + F(DallaVo.NPUtility.ScreenScale()) + Layout(visible));

@@ -41,6 +41,15 @@ public class SocialController : MonoBehaviour
 		// facebook init requires the app Id
 		FacebookAndroid.init( facebookAppID );
 
+		TwitterAndroidManager.loginSucceededEvent += twitterLogin;
+		TwitterAndroidManager.loginFailedEvent += twitterLoginFailed;
+		TwitterAndroidManager.postSucceededEvent += twitterPost;
+		TwitterAndroidManager.postFailedEvent += twitterPostFailed;
+		FacebookAndroidManager.loginSucceededEvent += facebookLogin;
+		FacebookAndroidManager.loginFailedEvent += facebookLoginFailed;
+		FacebookAndroidManager.postSucceededEvent += facebookPost;
+		FacebookAndroidManager.postFailedEvent += facebookPostFailed;
+
 		// twitterCopy is only read in menu mode, so it can stay unassigned in the game scene.
 		if(menuMode)
 		{
@@ -50,6 +59,14 @@ public class SocialController : MonoBehaviour
 
 	void OnDestroy()
 	{
+		TwitterAndroidManager.loginSucceededEvent -= twitterLogin;
+		TwitterAndroidManager.loginFailedEvent -= twitterLoginFailed;
+		TwitterAndroidManager.postSucceededEvent -= twitterPost;
+		TwitterAndroidManager.postFailedEvent -= twitterPostFailed;
+		FacebookAndroidManager.loginSucceededEvent -= facebookLogin;
+		FacebookAndroidManager.loginFailedEvent -= facebookLoginFailed;
+		FacebookAndroidManager.postSucceededEvent -= facebookPost;
+		FacebookAndroidManager.postFailedEvent -= facebookPostFailed;
 	}
 
 

@@ -136,6 +136,7 @@ public class UIScript_Menu : MonoBehaviour
 		if(!PurchaseManager.Instance.PurchaseMade)
 			ADManager.SetHidden(true);
 		
+		EtceteraManager.mailComposerFinished += mailComposerFinished;
 		EtceteraAndroid.showEmailComposer( CopyScript.Instance.GetFeedback.mailAddress, CopyScript.Instance.GetFeedback.subject, CopyScript.Instance.GetFeedback.body, false );
     }
 
@@ -153,6 +154,7 @@ public class UIScript_Menu : MonoBehaviour
 		ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDEmail);
 		
 		FlurryController.ReportSingleEvent("Menu Email Share Pressed");
+		EtceteraManager.mailComposerFinished += mailComposerFinished;
 		EtceteraAndroid.showEmailComposer( CopyScript.Instance.GetEmail.mailAddress, CopyScript.Instance.GetEmail.subject, CopyScript.Instance.GetEmail.body, false );
 		
 		if(!PurchaseManager.Instance.PurchaseMade)

@@ -7,9 +7,9 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>The rules the jobs rest on, run in this process against a PlayerPrefs file of its own.</summary>
-	public class ShopRules
+	public class Rules
 	{
-		static ShopRules()
+		static Rules()
 		{
 			Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid() + ".json"));
 		}
@@ -34,6 +34,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UnlockAllUnlocksEveryItemAndItsSwitchSelectsOrClearsThemAll()
+		{
+			TrafficShopItemHandler shop = TrafficShopItemHandler.Instance;
+			shop.UnlockAll = true;
+			for (int i = 0; i < 9; i++)
+				Assert.True(shop.IsVehicleUnlocked(i));
+
+			shop.ToggleSelectedUnlockAll();
+			string vehicles = PlayerPrefs.GetString("SelectedVehicles"), buildings = PlayerPrefs.GetString("SelectedBuildings");
+			Assert.Equal(shop.UnlockAllSelected ? "111111111" : "000000000", vehicles);
+			Assert.Equal(shop.UnlockAllSelected ? "1111" : "0000", buildings);
+			shop.ToggleSelectedUnlockAll();
+			Assert.NotEqual(vehicles, PlayerPrefs.GetString("SelectedVehicles"));
+		}
+
+		[Fact]
 		public void CurrencyIsCappedAndNeverSpentBelowZero()
 		{
 			int before = CurrencyManager.GetCurrency();
@@ -45,6 +61,59 @@ namespace Tests
 			CurrencyManager.AddCurrency(1000);
 			Assert.Equal(2100000000, CurrencyManager.GetCurrency());
 			Assert.Equal(2100000000, PlayerPrefs.GetInt("CurrencyManager_Currency"));
+		}
+
+		[Fact]
+		public void OnlyTheAchievementCountersThatGrewAreSaved()
+		{
+			AchievementStorage storage = AchievementStorage.Instance;
+			storage.TankHit = storage.TankHit + 2;
+			storage.CaravanHit = storage.CaravanHit - 1;
+			storage.ReportAccumulations();
+
+			Assert.Equal(storage.TankHit, PlayerPrefs.GetInt("TankHit"));
+			Assert.False(PlayerPrefs.HasKey("CaravanHit"));
+		}
+
+		sealed class PublicSingleton : SingletonBase<PublicSingleton>
+		{
+			public PublicSingleton() { }
+		}
+
+		[Fact]
+		public void ASingletonWithAPublicConstructorIsRefused()
+		{
+			var e = Assert.Throws<TypeInitializationException>(() => PublicSingleton.Instance);
+			Assert.IsType<TypeLoadException>(e.InnerException);
+		}
+
+		[Fact]
+		public void TheCrashCameraAimsAtTheWeightedCentreAndWidensForASpreadWreck()
+		{
+			CameraController controller = new GameObject("Camera Rig").AddComponent<CameraController>();
+			controller.collisionCube = new GameObject("Collision Cube");
+			CameraManager cameras = CameraManager.Instance;
+			cameras.Controller = controller;
+			cameras.Reset();
+			cameras.CollisionObjects.Clear();
+			VehicleController idle = new GameObject("idle").AddComponent<VehicleController>();
+			VehicleController burning = new GameObject("burning").AddComponent<VehicleController>();
+			burning.transform.position = new Vector3(12, 0, 0);
+			burning.damage = 10;
+			burning.isOnFire = true;
+			cameras.CollisionObjects.Add(idle.gameObject);
+			cameras.CollisionObjects.Add(burning.gameObject);
+
+			cameras.UpdateAverageCollisionLocation();
+			Assert.Equal(11.52f, controller.collisionCube.transform.position.x, 3);
+			Assert.Equal(1f, controller.collisionCube.transform.position.y);
+			Assert.False(cameras.IsWideAngle());
+
+			idle.transform.position = new Vector3(-40, 0, 80);
+			burning.transform.position = new Vector3(60, 0, 0);
+			cameras.UpdateAverageCollisionLocation();
+			Assert.True(cameras.IsWideAngle());
+			Assert.False(cameras.IsReallyWide());
 		}
 	}
 }

@@ -25,7 +25,7 @@ namespace Example
 			{
 				SpriteText text = g.GetComponent<SpriteText>();
 				if (text != null && text.Text.Length > 0 && text.color.a > 0)
-					Console.WriteLine("  " + g.name + ": " + text.Text.Replace("\n", " "));
+					Console.WriteLine("  " + g.name + ": " + text.Text.Replace("\n", " ") + (text.color.a < 1 ? " (alpha " + F(text.color.a) + ")" : ""));
 				UIStateToggleBtn toggle = g.GetComponent<UIStateToggleBtn>();
 				if (toggle != null)
 					Console.WriteLine("  " + g.name + ": " + toggle.StateName);

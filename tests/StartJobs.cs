@@ -61,10 +61,13 @@ namespace Tests
 		[Fact]
 		public void ACrashBetweenTheRoadsEndsTheRound()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 1; tap; wait 5; show", Played, "--seed", "1");
+			Host.Run run = Host.Play("press Start; press Play; wait 1; tap; wait 5; show; wait 0.5; show", Played, "--seed", "1");
 
 			run.InOrder("> tap", "[sound] crash", "[text] Damage: $", "[text] Continue Text: TAP TO CONTINUE");
 			Assert.Contains("round: over, crash", run.Output);
+			MatchCollection alpha = Regex.Matches(run.Output, @"Continue Text: TAP TO CONTINUE \(alpha ([\d.]+)\)");
+			Assert.Equal(2, alpha.Count);
+			Assert.NotEqual(alpha[0].Groups[1].Value, alpha[1].Groups[1].Value);
 		}
 
 		[Fact]

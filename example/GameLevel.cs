@@ -274,11 +274,7 @@ namespace Example
 			Button("Menu", gameOver.gameObject, script, "Menu");
 			Button("Shop", gameOver.gameObject, script, "MenuVehicleShop");
 
-			UIPanel loading = Panel("Loading", ui);
-			Text("Loading Text", loading.gameObject, "LOADING...");
-			PackedSprite bar = Packed("Loading Bar", loading.gameObject, "Bar 1", "Bar 2", "Bar 3", "Bar 4");
-			Add<LoadingBarAnimation>(bar.gameObject);
-			Add<AnimatedLoadingBar>(bar.gameObject);
+			UIPanel loading = LoadingPanel(ui);
 
 			manager.initialPanel = hud;
 			Set(nav, "pausePanel", pausePanel);

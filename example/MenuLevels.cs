@@ -23,11 +23,7 @@ namespace Example
 
 			// The loading panel comes first, so its bar registers with the panel's transition before
 			// the panel manager dismisses it.
-			UIPanel loading = Panel("Loading", null);
-			Text("Loading Text", loading.gameObject, "LOADING...");
-			PackedSprite bar = Packed("Loading Bar", loading.gameObject, "Bar 1", "Bar 2", "Bar 3", "Bar 4");
-			Add<LoadingBarAnimation>(bar.gameObject);
-			Add<AnimatedLoadingBar>(bar.gameObject);
+			UIPanel loading = LoadingPanel(null);
 
 			GameObject ui = Obj("Menu UI");
 			UIPanelManager manager = Add<UIPanelManager>(ui);

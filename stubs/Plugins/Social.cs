@@ -28,9 +28,16 @@ public static class SignInDialog
 		return service != null;
 	}
 
-	internal static bool Online
+	/// <summary>Answers on a later frame: the success, or while the device is offline the failure.</summary>
+	internal static bool Answer(Action succeeded, Action<string> failed)
 	{
-		get { return Application.internetReachability != NetworkReachability.NotReachable; }
+		if (Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			Engine.Post(() => failed?.Invoke("no internet connection"));
+			return false;
+		}
+		Engine.Post(() => succeeded?.Invoke());
+		return true;
 	}
 }
 
@@ -46,25 +53,17 @@ public static class TwitterAndroid
 
 	internal static void SignIn()
 	{
-		if (!SignInDialog.Online)
+		if (SignInDialog.Answer(TwitterAndroidManager.loginSucceededEvent, TwitterAndroidManager.loginFailedEvent))
 		{
-			Engine.Post(() => TwitterAndroidManager.loginFailedEvent?.Invoke("no internet connection"));
-			return;
+			loggedIn = true;
+			Console.WriteLine("[twitter] signed in");
 		}
-		loggedIn = true;
-		Console.WriteLine("[twitter] signed in");
-		Engine.Post(() => TwitterAndroidManager.loginSucceededEvent?.Invoke());
 	}
 
 	public static void postUpdate(string status)
 	{
-		if (!SignInDialog.Online)
-		{
-			Engine.Post(() => TwitterAndroidManager.postFailedEvent?.Invoke("no internet connection"));
-			return;
-		}
-		Console.WriteLine("[twitter] posted: " + status);
-		Engine.Post(() => TwitterAndroidManager.postSucceededEvent?.Invoke());
+		if (SignInDialog.Answer(TwitterAndroidManager.postSucceededEvent, TwitterAndroidManager.postFailedEvent))
+			Console.WriteLine("[twitter] posted: " + status);
 	}
 
 	public static void logout()
@@ -102,25 +101,17 @@ public static class FacebookBinding
 
 	internal static void SignIn()
 	{
-		if (!SignInDialog.Online)
+		if (SignInDialog.Answer(FacebookAndroidManager.loginSucceededEvent, FacebookAndroidManager.loginFailedEvent))
 		{
-			Engine.Post(() => FacebookAndroidManager.loginFailedEvent?.Invoke("no internet connection"));
-			return;
+			loggedIn = true;
+			Console.WriteLine("[facebook] signed in");
 		}
-		loggedIn = true;
-		Console.WriteLine("[facebook] signed in");
-		Engine.Post(() => FacebookAndroidManager.loginSucceededEvent?.Invoke());
 	}
 
 	public static void showPostMessageDialogWithOptions(string link, string linkName, string linkToImage, string caption)
 	{
-		if (!SignInDialog.Online)
-		{
-			Engine.Post(() => FacebookAndroidManager.postFailedEvent?.Invoke("no internet connection"));
-			return;
-		}
-		Console.WriteLine("[facebook] posted: " + linkName + " | " + caption + " | " + link);
-		Engine.Post(() => FacebookAndroidManager.postSucceededEvent?.Invoke());
+		if (SignInDialog.Answer(FacebookAndroidManager.postSucceededEvent, FacebookAndroidManager.postFailedEvent))
+			Console.WriteLine("[facebook] posted: " + linkName + " | " + caption + " | " + link);
 	}
 }
 

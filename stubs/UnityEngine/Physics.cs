@@ -128,7 +128,7 @@ namespace UnityEngine
 	{
 		const float Gravity = 9.81f;
 		const float Friction = 0.8f;
-		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static List<(Collider, Collider)> touching = new List<(Collider, Collider)>();
 		static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
 		/// <summary>The project's layer collision settings: objects on these two layers never meet.</summary>
@@ -196,8 +196,9 @@ namespace UnityEngine
 				c.WorldBounds(out Vector3 center, out Vector3 e);
 				bounds[c] = (center, e);
 			}
-			var now = new HashSet<(Collider, Collider)>();
+			var now = new List<(Collider, Collider)>();
 			var entered = new List<(Collider, Collider)>();
+			var before = new HashSet<(Collider, Collider)>(touching);
 			for (int i = 0; i < colliders.Length; i++)
 				for (int j = i + 1; j < colliders.Length; j++)
 				{
@@ -205,12 +206,12 @@ namespace UnityEngine
 					if (!Meets(a, b) || !Overlap(bounds[a], bounds[b]))
 						continue;
 					now.Add((a, b));
-					if (!touching.Contains((a, b)))
+					if (!before.Contains((a, b)))
 						entered.Add((a, b));
 				}
-			var exited = touching.Where(pair => !now.Contains(pair)).ToArray();
-			touching.Clear();
-			touching.UnionWith(now);
+			var still = new HashSet<(Collider, Collider)>(now);
+			var exited = touching.Where(pair => !still.Contains(pair)).ToArray();
+			touching = now;
 			foreach (var (a, b) in entered)
 			{
 				if (a.destroyed || b.destroyed)

@@ -71,8 +71,10 @@ namespace Tests
 			storage.CaravanHit = storage.CaravanHit - 1;
 			storage.ReportAccumulations();
 
-			Assert.Equal(storage.TankHit, PlayerPrefs.GetInt("TankHit"));
-			Assert.False(PlayerPrefs.HasKey("CaravanHit"));
+			PlayerPrefs.Save();
+			string saved = File.ReadAllText(Environment.GetEnvironmentVariable("PLAYERPREFS_PATH"));
+			Assert.Contains("\"TankHit\": " + storage.TankHit, saved);
+			Assert.DoesNotContain("CaravanHit", saved);
 		}
 
 		sealed class PublicSingleton : SingletonBase<PublicSingleton>

@@ -153,11 +153,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-		}
-
 		/// <summary>Searches this object first, then its active children, depth first.</summary>
 		public T GetComponentInChildren<T>() where T : class
 		{

@@ -60,34 +60,29 @@ namespace UnityEngine
 			return read;
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue)
+		public static int GetInt(string key)
 		{
-			return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+			return Values.TryGetValue(key, out object v) && v is int i ? i : 0;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
+		public static float GetFloat(string key)
 		{
 			if (Values.TryGetValue(key, out object v))
 			{
 				if (v is float f) return f;
 				if (v is int i) return i;
 			}
-			return defaultValue;
+			return 0f;
 		}
 
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue)
+		public static string GetString(string key)
 		{
-			return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+			return Values.TryGetValue(key, out object v) && v is string s ? s : "";
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
 		/// <summary>Writes the values to the file: ints as JSON integers, floats with a fraction.</summary>
 		public static void Save()

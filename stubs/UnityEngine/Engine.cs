@@ -58,10 +58,8 @@ namespace UnityEngine
 				RegisterTree(child.gameObject);
 		}
 
-		internal static IEnumerable<GameObject> SceneObjects() { return scene.Where(g => !g.destroyed).ToArray(); }
-
 		/// <summary>The live objects of the scene, in creation order.</summary>
-		public static IEnumerable<GameObject> Objects { get { return SceneObjects(); } }
+		public static IEnumerable<GameObject> Objects { get { return scene.Where(g => !g.destroyed).ToArray(); } }
 
 		/// <summary>Runs the action at the start of the next frame, as a device's callbacks come.</summary>
 		public static void Post(Action callback) { posted.Add(callback); }

@@ -182,12 +182,12 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+			return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 
 		public static GameObject FindWithTag(string tag)
 		{
-			return Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+			return Engine.Objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 		}
 
 		// Shortcuts to the object's built-in components.

@@ -59,6 +59,9 @@ namespace Tests
 				WorkingDirectory = AppContext.BaseDirectory
 			};
 			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, program));
+			// The same commands play the same round: a run names its seed or takes 1.
+			if (System.Array.IndexOf(args, "--seed") < 0)
+				args = [.. args, "--seed", "1"];
 			foreach (string arg in args)
 				start.ArgumentList.Add(arg);
 			start.Environment["PLAYERPREFS_PATH"] = prefs;

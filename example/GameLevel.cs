@@ -229,7 +229,7 @@ namespace Example
 
 		public static void Game()
 		{
-			Add<Light>(Obj("Directional light", null, 0, 50, 0), l => l.color = new Color(1f, 0.96f, 0.84f));
+			Light sun = Add<Light>(Obj("Directional light", null, 0, 50, 0), l => l.color = new Color(1f, 0.96f, 0.84f));
 
 			// The round's screens.
 			GameObject ui = Obj("Game UI");
@@ -404,6 +404,7 @@ namespace Example
 				g.allowedVehicles = new[] { car, sportsCar, truck, bus };
 				g.lanes = lanes;
 				g.mainTrafficCamera = cameras.cameraList[0];
+				g.mainSceneLight = sun;
 				g.acceleration = 500;
 				g.stoppingDistance = 2;
 				g.maxWaitTime = 5;

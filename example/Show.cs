@@ -73,7 +73,7 @@ namespace Example
 		static string Vehicle(VehicleController v)
 		{
 			string text = v.name.Replace("(Clone)", "");
-			string[] lights = v.GetComponentsInChildren().Where(r => r.gameObject != v.gameObject && r.enabled && r.gameObject.activeInHierarchy
+			string[] lights = Renderers(v).Where(r => r.gameObject != v.gameObject && r.enabled && r.gameObject.activeInHierarchy
 				&& r.gameObject.GetComponent<VehicleController>() == null).Select(r => r.name).ToArray();
 			if (lights.Length > 0)
 				text += " lights " + string.Join(", ", lights);
@@ -88,7 +88,8 @@ namespace Example
 			return text;
 		}
 
-		static Renderer[] GetComponentsInChildren(this Component c)
+		/// <summary>The renderers below the component's object.</summary>
+		static Renderer[] Renderers(Component c)
 		{
 			return Descendants(c.transform).Select(t => t.GetComponent<Renderer>()).Where(r => r != null).ToArray();
 		}

@@ -19,7 +19,7 @@ namespace UnityEngine
 		static float fixedTime;
 
 		/// <summary>True while a level's objects are being built: their scripts wake once it is done.</summary>
-		public static bool Loading { get; private set; }
+		internal static bool Loading { get; private set; }
 
 		public static int frameCount { get; private set; }
 

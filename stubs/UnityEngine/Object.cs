@@ -223,7 +223,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 
 		public Renderer renderer { get { return owner.renderer; } }
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }

@@ -40,8 +40,8 @@ namespace Example
 				smoke = Effect("Smoke");
 				explosion = Effect("Big Explosion");
 				Add<BigExplosionController>(explosion);
-				Particles(Obj("expFlame", explosion));
-				Particles(Obj("expSmoke", explosion));
+				Add<ParticleAnimator>(Particles(Obj("expFlame", explosion)).gameObject, a => a.autodestruct = true);
+				Add<ParticleAnimator>(Particles(Obj("expSmoke", explosion)).gameObject, a => a.autodestruct = true);
 				rewards = Obj("Reward Items");
 				Body(rewards, 5);
 				Renderer(rewards);
@@ -231,7 +231,9 @@ namespace Example
 		{
 			Light sun = Add<Light>(Obj("Directional light", null, 0, 50, 0), l => l.color = new Color(1f, 0.96f, 0.84f));
 
-			// The round's screens.
+			// The round's screens. The loading panel comes first, so its bar registers with the panel's
+			// transition before the panel manager dismisses it.
+			UIPanel loading = LoadingPanel(null);
 			GameObject ui = Obj("Game UI");
 			UIPanelManager manager = Add<UIPanelManager>(ui);
 			GameNav nav = Add<GameNav>(ui);
@@ -274,7 +276,7 @@ namespace Example
 			Button("Menu", gameOver.gameObject, script, "Menu");
 			Button("Shop", gameOver.gameObject, script, "MenuVehicleShop");
 
-			UIPanel loading = LoadingPanel(ui);
+			loading.transform.parent = ui.transform;
 
 			manager.initialPanel = hud;
 			Set(nav, "pausePanel", pausePanel);

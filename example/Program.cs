@@ -42,8 +42,11 @@ namespace Example
 			Engine.AddLevel("Game", GameLevel.Game);
 			GameLevel.Prefabs();
 			Engine.Start();
+			// The app gains focus as it comes up, and shows the Loading level until the next has loaded.
+			Engine.Post(() => Engine.Broadcast("OnApplicationFocus", true));
 			Watch();
-			Frames(2);
+			while (Application.loadedLevel == 0)
+				Frames(1);
 
 			string line;
 			while ((line = input.ReadLine()) != null)
@@ -111,6 +114,11 @@ namespace Example
 		{
 			string[] words = line.Split(' ', 2);
 			string argument = words.Length > 1 ? words[1].Trim() : "";
+			if ((words[0] == "press" || words[0] == "tap") && EtceteraAndroid.openAlert != null)
+			{
+				Console.WriteLine("the alert '" + EtceteraAndroid.openAlert[0] + "' is open: " + string.Join(" / ", EtceteraAndroid.openAlert.Skip(2)));
+				return true;
+			}
 			switch (words[0])
 			{
 				case "wait":

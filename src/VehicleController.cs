@@ -287,8 +287,8 @@ public class VehicleController : MonoBehaviour
 	private void AddFlames ()
 	{
 		if (!isOnFire) {
-			AchievementStorage.Instance.VehiclesOnFire++;
 			isOnFire = gameManager.sfxManager.AddFlames (gameObject);
+			if (isOnFire) AchievementStorage.Instance.VehiclesOnFire++;
 		}
 	}
 

@@ -8,15 +8,15 @@ namespace Tests
 	{
 		/// <summary>Counters that run down on the second round after the start, and credits for the Taxi.</summary>
 		const string Offers = "{\"FirstTime\": 1, \"showCanAffordCount\": 2, \"showIAPCount\": 2, \"CurrencyManager_Currency\": 3000}";
-		const string SecondRound = "press Start; press Play; press Pause; press Retry; ";
+		const string SecondRound = "press Start; press Play; wait 1; press Pause; press Retry; wait 1; ";
 
 		[Fact]
 		public void NotificationsOfferWhatThePlayerCanHaveAndFreezeTheRound()
 		{
 			Host.Run taxi = Host.Play(SecondRound + "show; press Buy; alert Buy", Offers, "--seed", "2");
-			Host.Run unlockAll = Host.Play(SecondRound + "press Unlock; wait 1; press Skip; show", Offers, "--seed", "4");
-			Host.Run insurance = Host.Play(SecondRound + "press Buy; wait 1", Offers, "--seed", "6");
-			Host.Run like = Host.Play(SecondRound + "press Like; show", Offers, "--seed", "3");
+			Host.Run unlockAll = Host.Play(SecondRound + "press Unlock; wait 1; alert Ok; press Skip; show", Offers, "--seed", "27");
+			Host.Run insurance = Host.Play(SecondRound + "press Buy; wait 1", Offers, "--seed", "67");
+			Host.Run like = Host.Play(SecondRound + "press Like; show", Offers, "--seed", "7");
 
 			taxi.InOrder("[text] Notification Price: ONLY 2,500 CREDITS", "buttons: Main Button, Traffic Lights, Pause, Buy, Skip", "time x0",
 				"> press Buy", "[alert] Buy Taxi | Would you like to unlock the Taxi for 2,500 credits? You currently have 3,000 credits. | Cancel / Buy",
@@ -34,12 +34,12 @@ namespace Tests
 		[Fact]
 		public void TheShopSellsForCreditsAndSwitchesItemsInAndOutOfPlay()
 		{
-			Host.Run run = Host.Play("press Start; press Shop; press Taxi; alert Cancel; press Taxi; alert Buy; wait 0.1; show; press Taxi; wait 0.1; show; "
-				+ "press Tank; alert Next; wait 1; press Left; press Left; show; press Right; show; press City",
+			Host.Run run = Host.Play("press Start; press Shop; press Taxi; alert Cancel; press Taxi; press Taxi; alert Buy; wait 0.1; show; press Taxi; wait 0.1; show; "
+				+ "press Tank; alert Next; wait 1; alert Ok; press Left; press Left; show; press Right; show; press City",
 				"{\"FirstTime\": 1, \"CurrencyManager_Currency\": 6000}");
 
 			run.InOrder("[text] Taxi Price: 2,500 CREDITS", "[text] Tank Price: 250,000 CREDITS", "[text] Everything Price: 750,000 CREDITS",
-				"> alert Cancel", "[sound] Fail", "> alert Buy", "[sound] Success", "[openfeint] achievement unlocked: 1384632",
+				"> alert Cancel", "[sound] Fail", "> press Taxi", "> press Taxi", "the alert 'Buy Taxi' is open: Cancel / Buy", "> alert Buy", "[sound] Success", "[openfeint] achievement unlocked: 1384632",
 				"[text] Credits Banner: 3,500", "Taxi Selection [In Play]", "> press Taxi", "Taxi Selection [Not In Play]",
 				"> press Tank", "[alert] Not enough Credits | You need more Credits to unlock the Tank!", "> alert Next",
 				"[billing] purchase com.dallavo.trafficpanic2.unlockall", "[alert] Purchase failed",
@@ -84,13 +84,16 @@ namespace Tests
 		public void SoundSwitchesOffAndOnAndFollowsFocus()
 		{
 			Host.Run off = Host.Play("press Start; press Options; press Sound On; buttons; press Back; press Play; wait 1; tap; wait 1", "{\"FirstTime\": 1}");
-			Host.Run kept = Host.Play("press Start; press Options; buttons; press Sound Off; focus off; show; focus on; show", "{\"FirstTime\": 1, \"Sound\": 1}");
+			Host.Run kept = Host.Play("press Start; press Play; wait 1; tap; wait 4; show; focus off; focus on; show", "{\"FirstTime\": 1, \"Sound\": 1}");
+			Host.Run on = Host.Play("press Start; press Options; buttons; press Sound Off; focus off; show; focus on; show", "{\"FirstTime\": 1, \"Sound\": 1}");
 
 			off.InOrder("> press Sound On", "buttons: Sound Off,", "> tap");
 			Assert.DoesNotContain("[sound]", off.Output);
 			Assert.Equal("1", off.Saved("Sound"));
-			kept.InOrder("buttons: Sound Off,", "> press Sound Off", "> focus off", "sound off", "> focus on", "sound on");
-			Assert.Equal("0", kept.Saved("Sound"));
+			kept.InOrder("> tap", "sound off", "> focus on", "sound off");
+			Assert.DoesNotContain("[sound]", kept.Output);
+			on.InOrder("buttons: Sound Off,", "> press Sound Off", "> focus off", "sound off", "> focus on", "sound on");
+			Assert.Equal("0", on.Saved("Sound"));
 		}
 
 		[Fact]

@@ -19,9 +19,9 @@ namespace Tests
 		[Fact]
 		public void ACrashSoundsSmokesSetsOffAlarmsAndBurnsWhileTheDamageGrows()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 1; tap; wait 5; show; wait 0.3; show", "{\"FirstTime\": 1}", "--seed", "1");
+			Host.Run run = Host.Play("press Start; press Play; wait 2; tap; wait 5; show; wait 0.3; show", "{\"FirstTime\": 1}", "--seed", "1");
 
-			run.InOrder("[sound] crash", "[text] Damage: $840", "[sound] alarm", "[text] Damage: $1,400", "[text] Damage: $1,480");
+			run.InOrder("[sound] crash", "[text] Damage: $830", "[sound] alarm", "[text] Damage: $1,330", "[text] Damage: $1,370");
 			string screen = run.After("> show");
 			Assert.Contains("round: over, crash", screen);
 			Assert.Matches(@"Parked Car \d lights Indicator 1, Indicator 2 damage", screen);
@@ -32,7 +32,7 @@ namespace Tests
 		[Fact]
 		public void AFuelTankerExplodesShakesTheViewDropsRewardsAndDarkensTheLight()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 5; tap; wait 10; show",
+			Host.Run run = Host.Play("press Start; press Play; wait 6; tap; wait 10; show; wait 20; show",
 				"{\"FirstTime\": 1, " + AllVehicles + "\"000000010\"}", "--seed", "10");
 
 			run.InOrder("[log] Camera shake", "[sound] explosion", "[camera] CamMatrix");
@@ -41,12 +41,13 @@ namespace Tests
 			Assert.Matches(@"Fuel Tanker damage [\d.]+ on fire exploding wrecked", screen);
 			Assert.DoesNotContain("light RGBA(1.000, 0.960, 0.840, 1.000)", screen);
 			Assert.Matches(@"\d Big Explosion, \d Reward Items", screen);
+			Assert.DoesNotContain("Big Explosion", run.After("> wait 20"));
 		}
 
 		[Fact]
 		public void TheCrashCameraFollowsTheWreckAndTakesTheBuildingViews()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 6; tap; wait 12; show", AllBuildings, "--seed", "17");
+			Host.Run run = Host.Play("press Start; press Play; wait 7; tap; wait 12; show", AllBuildings, "--seed", "17");
 
 			run.InOrder("[sound] crash", "[camera] CamB", "[camera] CamGas", "[camera] CamFireworks");
 			Assert.Contains("camera: CamFireworks, main camera animating, fov 85", run.Output);
@@ -55,11 +56,11 @@ namespace Tests
 		[Fact]
 		public void ShopVehiclesJoinTheTraffic()
 		{
-			Host.Run emergency = Host.Play("press Start; press Play; wait 5; show; wait 0.1; show",
+			Host.Run emergency = Host.Play("press Start; press Play; wait 6; show; wait 0.1; show",
 				"{\"FirstTime\": 1, " + AllVehicles + "\"000110100\"}", "--seed", "13");
-			Host.Run taxis = Host.Play("press Start; press Play; wait 5; show; tap; wait 3; show",
+			Host.Run taxis = Host.Play("press Start; press Play; wait 6; show; tap; wait 3; show",
 				"{\"FirstTime\": 1, " + AllVehicles + "\"111001000\"}", "--seed", "7");
-			Host.Run tanks = Host.Play("press Start; press Play; wait 5; tap; wait 12; show",
+			Host.Run tanks = Host.Play("press Start; press Play; wait 6; tap; wait 12; show",
 				"{\"FirstTime\": 1, " + AllVehicles + "\"000000011\"}", "--seed", "12");
 
 			Assert.Contains("[sound] sirenPolice", emergency.Output);
@@ -76,14 +77,15 @@ namespace Tests
 		[Fact]
 		public void CityBuildingsTakeTheCrash()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 6; tap; wait 12; show; back", AllBuildings, "--seed", "17");
-			Host.Run crane = Host.Play("press Start; press Play; wait 6; tap; wait 12; back", AllBuildings, "--seed", "8");
-			Host.Run plain = Host.Play("press Start; press Play; show", "{\"FirstTime\": 1}");
+			Host.Run run = Host.Play("press Start; press Play; wait 7; tap; wait 12; show; back; wait 1", AllBuildings, "--seed", "17");
+			Host.Run crane = Host.Play("press Start; press Play; wait 7; tap; wait 12; back; wait 1", AllBuildings, "--seed", "8");
+			Host.Run plain = Host.Play("press Start; press Play; wait 1; show", "{\"FirstTime\": 1}");
 
 			run.InOrder("[openfeint] achievement unlocked: 1393262", "[sound] fireworks",
 				"buildings: Firework Factory hit | Pump 1 hit | Pump 2 hit | Car Showroom hit | Crane fallen", "Firework Trail");
 			Assert.Equal("1", run.Saved("ShowroomHit"));
 			Assert.Equal("2", run.Saved("StationHit"));
+			Assert.Equal("5", run.Saved("VehiclesOnFire"));
 			Assert.Equal("1", crane.Saved("CraneHit"));
 			Assert.Contains("vehicles: Parked Car 1 | Parked Car 2 | Parked Car 3 | Parked Car 4", plain.Output);
 			Assert.Contains("buildings: Default Building 0 | Default Building 1 | Default Building 2 | Default Building 3", plain.Output);
@@ -93,9 +95,9 @@ namespace Tests
 		public void InsuranceFraudBoughtDoublesPointsAndDamage()
 		{
 			const string buy = "press Start; press Insurance Fraud; alert Next; wait 1; ";
-			Host.Run points = Host.Start("PaidHost.dll", buy + "show; press Play; wait 3; tap; wait 2; tap; wait 2; show", "{\"FirstTime\": 1}", "--seed", "12");
-			Host.Run damage = Host.Start("PaidHost.dll", buy + "press Play; wait 1; tap; wait 5", "{\"FirstTime\": 1}", "--seed", "1");
-			Host.Run plain = Host.Play("press Start; press Play; wait 1; tap; wait 5", "{\"FirstTime\": 1}", "--seed", "1");
+			Host.Run points = Host.Start("PaidHost.dll", buy + "show; press Play; wait 4; tap; wait 2; tap; wait 2; show", "{\"FirstTime\": 1}", "--seed", "12");
+			Host.Run damage = Host.Start("PaidHost.dll", buy + "press Play; wait 2; tap; wait 5", "{\"FirstTime\": 1}", "--seed", "1");
+			Host.Run plain = Host.Play("press Start; press Play; wait 2; tap; wait 5", "{\"FirstTime\": 1}", "--seed", "1");
 
 			points.InOrder("[billing] purchase com.dallavo.trafficpanic2.insurance", "Insurance Tick [Ticked]", "round: playing, score 424");
 			Assert.Equal("1", points.Saved("InsuranceFraud"));
@@ -107,7 +109,7 @@ namespace Tests
 		[Fact]
 		public void AchievementCountersAreSavedAndReportedWhenTheRoundIsLeft()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 1; tap; wait 5; back",
+			Host.Run run = Host.Play("press Start; press Play; wait 2; tap; wait 5; back; wait 1",
 				"{\"FirstTime\": 1, \"VehiclesOnFire\": 99, \"GameOvers\": 499, \"TotalNoStop\": 7}", "--seed", "1");
 
 			run.InOrder("> back", "[openfeint] achievement unlocked: 1393242", "[openfeint] achievement unlocked: 1393392", "[scene] Menu");

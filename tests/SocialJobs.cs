@@ -23,7 +23,7 @@ namespace Tests
 		[Fact]
 		public void TheLeaderboardsShowTheRoundsScoresOnEitherBoard()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 3; tap; wait 2; tap; wait 30; tap; wait 1; press Menu; press Leaderboards; wait 0.5; "
+			Host.Run run = Host.Play("press Start; press Play; wait 4; tap; wait 2; tap; wait 30; tap; wait 1; press Menu; wait 1; press Leaderboards; wait 0.5; "
 				+ "press Toggle; wait 0.5; press Dashboard; press OpenFeint", "{\"FirstTime\": 1, \"FirstJam\": 1}", "--seed", "12");
 
 			run.InOrder("[openfeint] score 212 submitted to board 996786", "[openfeint] score 0 submitted to board 996776",

@@ -40,7 +40,7 @@ namespace Tests
 		[Fact]
 		public void ARoundScoresTheVehiclesTheLightsLetAcross()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 3; show; tap; wait 2; tap; wait 2; show", Played, "--seed", "12");
+			Host.Run run = Host.Play("press Start; press Play; wait 4; show; tap; wait 2; tap; wait 2; show", Played, "--seed", "12");
 
 			run.InOrder("> press Play", "[panel] Loading", "[scene] Game", "Lane 1 (player) 1 stopping, Lane 2 (player) 2 stopping, Lane 3 1 going",
 				"> tap", "[sound] lightsStopClick", "[sound] accelerationSoundCar", "> tap", "[sound] lightsGoClick", "[sound] skid", "Traffic Lights: Stop");
@@ -95,7 +95,7 @@ namespace Tests
 		[Fact]
 		public void AJamShowsItsTitleAndShopLeadsToTheVehicleShop()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 40; tap; press Continue; show; press Shop", Played);
+			Host.Run run = Host.Play("press Start; press Play; wait 40; tap; press Continue; show; press Shop; wait 1", Played);
 
 			run.InOrder("[text] Notification Text: If the traffic takes too long to get across, you get a traffic jam.",
 				"> press Continue", "Game Over Title [Traffic Jam]", "> press Shop", "[scene] Menu", "[panel] Vehicles");
@@ -105,12 +105,12 @@ namespace Tests
 		[Fact]
 		public void PauseResumeRetryMenuAndTheBackKey()
 		{
-			Host.Run run = Host.Play("press Start; press Play; press Pause; show; press Resume; show; press Pause; press Retry; press Pause; press Menu; "
-				+ "press Play; back", Played);
+			Host.Run run = Host.Play("press Start; press Play; wait 1; press Pause; show; press Resume; show; press Pause; press Retry; show; wait 0.5; show; wait 0.5; press Pause; press Menu; wait 1; "
+				+ "press Play; show; wait 1; back; wait 1", Played);
 
 			run.InOrder("> press Pause", "panels: HUD, Pause", "time x0", "> press Resume", "time x1",
-				"> press Retry", "[panel] Loading", "[scene] Game", "> press Menu", "[scene] Menu", "[panel] Menu",
-				"> press Play", "[scene] Game", "> back", "[panel] Loading", "[scene] Menu");
+				"> press Retry", "[panel] Loading", "Loading Bar [Bar 1]", "> wait 0.5", "scene: Game", "Loading Bar [Bar 3]", "[scene] Game",
+				"> press Menu", "[scene] Menu", "[panel] Menu", "> press Play", "Loading Bar [Bar 1]", "[scene] Game", "> back", "[panel] Loading", "[scene] Menu");
 		}
 
 		[Fact]
@@ -126,8 +126,8 @@ namespace Tests
 		[Fact]
 		public void TheScreensFitAPhoneAndATablet()
 		{
-			string phone = Host.Play("press Start; show; press Play; show", Played, "--screen", "960x640").Output;
-			string tablet = Host.Play("press Start; show; press Play; show", Played, "--screen", "2048x1536").Output;
+			string phone = Host.Play("press Start; show; press Play; wait 1; show", Played, "--screen", "960x640").Output;
+			string tablet = Host.Play("press Start; show; press Play; wait 1; show", Played, "--screen", "2048x1536").Output;
 
 			Assert.Contains("layout: screen 960x640 phone, scale 1, UI Camera size 320, Background 1344x896", phone);
 			Assert.Contains("HUD left -480 right 480", phone);

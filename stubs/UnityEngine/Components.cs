@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's built-in components and assets. Nothing is rendered: Camera,
-// Light, Animation, Renderer, Material, Texture2D, ParticleEmitter and Gizmos keep their values.
+// Light, Animation, Renderer, Material, Texture2D, ParticleEmitter and Gizmos keep their values; a
+// ParticleAnimator ends its object after the particles' life.
 // Sound prints "[sound] clip" while AudioListener.volume is above 0.
 using System;
 using System.Collections;
@@ -72,6 +73,22 @@ namespace UnityEngine
 	{
 		public bool emit = true;
 		public float maxEnergy = 1f;
+	}
+
+	/// <summary>With autodestruct, its object goes once the emitter's particles have lived out their
+	/// life (maxEnergy), as a one-shot effect's part does.</summary>
+	public class ParticleAnimator : MonoBehaviour
+	{
+		public bool autodestruct;
+		float age;
+
+		void Update()
+		{
+			age += Time.deltaTime;
+			ParticleEmitter emitter = GetComponent<ParticleEmitter>();
+			if (autodestruct && emitter != null && age >= emitter.maxEnergy)
+				Destroy(gameObject);
+		}
 	}
 
 	public static class AudioListener

@@ -16,7 +16,11 @@ namespace UnityEngine
 		static int detached;
 		static string pendingLevel;
 		static AsyncOperation pendingOperation;
+		static float loadTimeLeft;
 		static float fixedTime;
+
+		/// <summary>The real seconds an asynchronous load takes while the current level runs on.</summary>
+		const float AsyncLoadTime = 1f;
 
 		/// <summary>True while a level's objects are being built: their scripts wake once it is done.</summary>
 		internal static bool Loading { get; private set; }
@@ -70,7 +74,7 @@ namespace UnityEngine
 				destroyQueue.Add(obj);
 		}
 
-		internal static AsyncOperation RequestLevel(string name)
+		internal static AsyncOperation RequestLevel(string name, bool async = false)
 		{
 			if (!levels.Any(l => l.name == name))
 			{
@@ -79,6 +83,7 @@ namespace UnityEngine
 			}
 			pendingLevel = name;
 			pendingOperation = new AsyncOperation();
+			loadTimeLeft = async ? AsyncLoadTime : 0;
 			return pendingOperation;
 		}
 
@@ -96,6 +101,7 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.BeginFrame(seconds);
+			loadTimeLeft -= seconds;
 
 			List<Action> callbacks = posted;
 			posted = new List<Action>();
@@ -166,7 +172,7 @@ namespace UnityEngine
 				foreach (Object o in batch)
 					DestroyNow(o);
 			}
-			if (pendingLevel != null)
+			if (pendingLevel != null && loadTimeLeft <= 0.001f)
 				LoadPendingLevel();
 		}
 
@@ -268,7 +274,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
 		public static void LoadLevel(int index) { Engine.RequestLevel(Engine.LevelName(index) ?? index.ToString()); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLevel(name); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLevel(name, true); }
 	}
 
 	public static class Resources

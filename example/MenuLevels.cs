@@ -41,7 +41,6 @@ namespace Example
 			Add<SizeSpriteToScreen>(background.gameObject, s => { s.sizeHorizontally = true; s.sizeVertically = true; });
 
 			UIPanel start = Panel("Start", ui);
-			Text("Title", start.gameObject, "TRAFFIC PANIC 3D");
 			Button("Start", start.gameObject, menu, "StartMenu");
 
 			UIPanel main = Panel("Menu", ui);

@@ -22,12 +22,12 @@ namespace Tests
 				"> press Buy", "[alert] Buy Taxi | Would you like to unlock the Taxi for 2,500 credits? You currently have 3,000 credits. | Cancel / Buy",
 				"> alert Buy", "[openfeint] achievement unlocked: 1384632", "[scene] Game", "[text] Cash: 500");
 			Assert.Equal("100000000", taxi.Saved("UnlockedVehicles"));
-			unlockAll.InOrder("Unlock every vehicle and building", "> press Unlock", "[billing] purchase com.dallavo.trafficpanic2.unlockall",
+			unlockAll.InOrder("Unlock every vehicle and building", "> press Unlock", "[billing] purchase", ".unlockall",
 				"[alert] Purchase failed", "> press Skip", "time x1");
-			insurance.InOrder("Only with the Insurance Fraud power-up.", "> press Buy", "[billing] purchase com.dallavo.trafficpanic2.insurance",
+			insurance.InOrder("Only with the Insurance Fraud power-up.", "> press Buy", "[billing] purchase", ".insurance",
 				"[alert] Purchase failed");
 			like.InOrder("Like us on Facebook for 10,000 FREE credits.", "> press Like", "[openfeint] achievement unlocked: 1393152",
-				"[web] Traffic Panic 3D - Like us on facebook! | http://www.facebook.com/dallavo", "[text] Cash: 13,000", "time x1");
+				"Like us on facebook! | http://www.facebook.com/", "[text] Cash: 13,000", "time x1");
 			Assert.Equal("1", like.Saved("DoneLikeAlready"));
 		}
 
@@ -42,7 +42,7 @@ namespace Tests
 				"> alert Cancel", "[sound] Fail", "> press Taxi", "> press Taxi", "the alert 'Buy Taxi' is open: Cancel / Buy", "> alert Buy", "[sound] Success", "[openfeint] achievement unlocked: 1384632",
 				"[text] Credits Banner: 3,500", "Taxi Selection [In Play]", "> press Taxi", "Taxi Selection [Not In Play]",
 				"> press Tank", "[alert] Not enough Credits | You need more Credits to unlock the Tank!", "> alert Next",
-				"[billing] purchase com.dallavo.trafficpanic2.unlockall", "[alert] Purchase failed",
+				"[billing] purchase", ".unlockall", "[alert] Purchase failed",
 				"Left (hidden), Right", "list: Vehicle List at 0 Taxi", "> press Right", "Left, Right", "list: Vehicle List at 1 Trailer",
 				"> press City", "[text] Firework Factory Price: 100,000 CREDITS", "[text] Demolition Site Price: 250,000 CREDITS");
 			Assert.Equal("3500", run.Saved("CurrencyManager_Currency"));
@@ -57,8 +57,8 @@ namespace Tests
 
 			run.InOrder("Unlock Price: TAP FOR INFO", "Insurance Tick [Unticked]", "Insurance Price: TAP FOR INFO",
 				"[alert] Unlock All | Would you like to unlock every vehicle and building in the game?", "> alert Next",
-				"[billing] purchase com.dallavo.trafficpanic2.unlockall", "[alert] Purchase failed | Unsuccessful purchase : not paid | Ok",
-				"[alert] Insurance Fraud | Double your score", "[billing] purchase com.dallavo.trafficpanic2.insurance", "[alert] Purchase failed",
+				"[billing] purchase", ".unlockall", "[alert] Purchase failed | Unsuccessful purchase : not paid | Ok",
+				"[alert] Insurance Fraud | Double your score", "[billing] purchase", ".insurance", "[alert] Purchase failed",
 				"> press Restore Transactions", "[billing] restore: no purchases found", "[alert] Success | Purchased items have been successfully restored.");
 			Assert.Null(run.Saved("UnlockAll"));
 			Assert.Equal("0", run.Saved("InsuranceFraud"));
@@ -70,9 +70,9 @@ namespace Tests
 			Host.Run run = Host.Start("PaidHost.dll", "press Start; press Unlock All; alert Next; wait 1; show; press Insurance Fraud; alert Next; wait 1; "
 				+ "press Shop; wait 0.1; show; press Everything; wait 0.1; show; press Back; show", "{\"FirstTime\": 1}");
 
-			run.InOrder("> alert Next", "[billing] purchase com.dallavo.trafficpanic2.unlockall", "[openfeint] achievement unlocked: 1384632",
+			run.InOrder("> alert Next", "[billing] purchase", ".unlockall", "[openfeint] achievement unlocked: 1384632",
 				"[openfeint] achievement unlocked: 1392882", "[ad] banner destroyed", "buttons: Play, Options, Shop, Leaderboards, Achievements, Insurance Fraud\n",
-				"banner: none", "[billing] purchase com.dallavo.trafficpanic2.insurance", "> press Shop",
+				"banner: none", "[billing] purchase", ".insurance", "> press Shop",
 				"Tank Lock [Unlocked]", "Tank Selection [In Play]", "> press Everything", "Tank Selection [Not In Play]", "> press Back", "Insurance Tick [Ticked]");
 			Assert.DoesNotContain("Ad Reminder", run.After("> press Back"));
 			Assert.Equal("1", run.Saved("UnlockAll"));
@@ -101,7 +101,7 @@ namespace Tests
 		{
 			Host.Run run = Host.Play("press Start; press Options; back; back; alert No; show; back; alert Yes; show", "{\"FirstTime\": 1}");
 
-			run.InOrder("[panel] Options", "> back", "[panel] Menu", "> back", "[alert] Quit Traffic Panic 3D | Are you sure you want to quit? | No / Yes",
+			run.InOrder("[panel] Options", "> back", "[panel] Menu", "> back", "Are you sure you want to quit? | No / Yes",
 				"> alert No", "panels: Menu", "> back", "> alert Yes");
 			Assert.DoesNotContain("> show", run.After("> alert Yes"));
 			Assert.Equal("1", run.Saved("MenuVisits"));

@@ -17,11 +17,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ACrashSoundsSmokesSetsOffAlarmsAndBurnsWhileTheDamageGrows()
+		public void ACrashEndsTheRoundSoundsSmokesSetsOffAlarmsAndBurnsWhileTheDamageGrows()
 		{
 			Host.Run run = Host.Play("press Start; press Play; wait 2; tap; wait 5; show; wait 0.3; show", "{\"FirstTime\": 1}", "--seed", "1");
 
-			run.InOrder("[sound] crash", "[text] Damage: $830", "[sound] alarm", "[text] Damage: $1,330", "[text] Damage: $1,370");
+			run.InOrder("> tap", "[sound] crash", "[text] Damage: $830", "[text] Continue Text: TAP TO CONTINUE", "[sound] alarm",
+				"[text] Damage: $1,330", "[text] Damage: $1,370");
+			MatchCollection alpha = Regex.Matches(run.Output, @"Continue Text: TAP TO CONTINUE \(alpha ([\d.]+)\)");
+			Assert.Equal(2, alpha.Count);
+			Assert.NotEqual(alpha[0].Groups[1].Value, alpha[1].Groups[1].Value);
 			string screen = run.After("> show");
 			Assert.Contains("round: over, crash", screen);
 			Assert.Matches(@"Parked Car \d lights Indicator 1, Indicator 2 damage", screen);
@@ -42,15 +46,6 @@ namespace Tests
 			Assert.DoesNotContain("light RGBA(1.000, 0.960, 0.840, 1.000)", screen);
 			Assert.Matches(@"\d Big Explosion, \d Reward Items", screen);
 			Assert.DoesNotContain("Big Explosion", run.After("> wait 20"));
-		}
-
-		[Fact]
-		public void TheCrashCameraFollowsTheWreckAndTakesTheBuildingViews()
-		{
-			Host.Run run = Host.Play("press Start; press Play; wait 7; tap; wait 12; show", AllBuildings, "--seed", "17");
-
-			run.InOrder("[sound] crash", "[camera] CamB", "[camera] CamGas", "[camera] CamFireworks");
-			Assert.Contains("camera: CamFireworks, main camera animating, fov 85", run.Output);
 		}
 
 		[Fact]
@@ -75,12 +70,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CityBuildingsTakeTheCrash()
+		public void CityBuildingsTakeTheCrashAndTheCrashCameraTakesTheirViews()
 		{
 			Host.Run run = Host.Play("press Start; press Play; wait 7; tap; wait 12; show; back; wait 1", AllBuildings, "--seed", "17");
 			Host.Run crane = Host.Play("press Start; press Play; wait 7; tap; wait 12; back; wait 1", AllBuildings, "--seed", "8");
 			Host.Run plain = Host.Play("press Start; press Play; wait 1; show", "{\"FirstTime\": 1}");
 
+			run.InOrder("[sound] crash", "[camera] CamB", "[camera] CamGas", "[camera] CamFireworks");
+			Assert.Contains("camera: CamFireworks, main camera animating, fov 85", run.Output);
 			run.InOrder("[openfeint] achievement unlocked: 1393262", "[sound] fireworks",
 				"buildings: Firework Factory hit | Pump 1 hit | Pump 2 hit | Car Showroom hit | Crane fallen", "Firework Trail");
 			Assert.Equal("1", run.Saved("ShowroomHit"));
@@ -99,7 +96,7 @@ namespace Tests
 			Host.Run damage = Host.Start("PaidHost.dll", buy + "press Play; wait 2; tap; wait 5", "{\"FirstTime\": 1}", "--seed", "1");
 			Host.Run plain = Host.Play("press Start; press Play; wait 2; tap; wait 5", "{\"FirstTime\": 1}", "--seed", "1");
 
-			points.InOrder("[billing] purchase com.dallavo.trafficpanic2.insurance", "Insurance Tick [Ticked]", "round: playing, score 424");
+			points.InOrder("[billing] purchase", ".insurance", "Insurance Tick [Ticked]", "round: playing, score 424");
 			Assert.Equal("1", points.Saved("InsuranceFraud"));
 			int doubled = First(damage.Output, @"\[text\] Damage: \$([\d,]+)");
 			int single = First(plain.Output, @"\[text\] Damage: \$([\d,]+)");

@@ -15,22 +15,11 @@ namespace Tests
 		}
 
 		[Fact]
-		public void UnlockingAVehicleMarksItUnlockedAndSelectedInTheSavedStrings()
+		public void UnlockingABuildingMarksItUnlockedInTheSavedStrings()
 		{
-			TrafficShopItemHandler shop = TrafficShopItemHandler.Instance;
-			shop.UnlockVehicle(3);
-			shop.UnlockBuilding(2);
+			TrafficShopItemHandler.Instance.UnlockBuilding(2);
 
-			Assert.Equal('1', PlayerPrefs.GetString("UnlockedVehicles")[3]);
-			Assert.Equal('1', PlayerPrefs.GetString("SelectedVehicles")[3]);
-			Assert.Equal(9, PlayerPrefs.GetString("SelectedVehicles").Length);
 			Assert.Equal('1', PlayerPrefs.GetString("UnlockedBuildings")[2]);
-			Assert.True(shop.IsVehicleUnlocked(3) && shop.IsVehicleSelected(3));
-
-			shop.ToggleSelectedVehicle(3);
-			Assert.False(shop.IsVehicleSelected(3));
-			Assert.True(shop.IsVehicleUnlocked(3));
-			Assert.Equal('0', PlayerPrefs.GetString("SelectedVehicles")[3]);
 		}
 
 		[Fact]

@@ -32,16 +32,21 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TwitterSignsInPostsAndSignsOut()
+		public void TwitterSignsInPostsAndSignsOutAndSharingFailsOffline()
 		{
 			Host.Run run = Host.Play("press Start; press Options; press Twitter; press Tweet; show; login; wait 1; show; alert Ok; "
-				+ "network off; press Tweet; wait 1; show; alert Ok; press Logout; network on; press Tweet", Played);
+				+ "network off; press Tweet; wait 1; show; alert Ok; press Logout; press Tweet; login; wait 0.1; show; alert Ok; network on; press Tweet; "
+				+ "press Back; network off; press Facebook; login; wait 0.1; alert Ok; network on; press Facebook; login; wait 1; alert Ok; "
+				+ "network off; press Facebook; wait 0.1; alert Ok", Played);
 
 			run.InOrder("> press Tweet", "[twitter] sign-in dialog: waiting for login", "sign-in dialog: Twitter", "> login", "[twitter] signed in",
 				"[twitter] posted: It's rush hour, but don't panic!", "[panel] Loading", "[alert] Twitter | Posting Successful | Ok",
 				"[openfeint] achievement unlocked: 1393162", "panels: Twitter\n", "> press Tweet", "[panel] Loading",
 				"[alert] Posting Failed | no internet connection | Ok", "panels: Twitter\n", "> press Logout", "[twitter] signed out",
-				"> press Tweet", "[twitter] sign-in dialog: waiting for login");
+				"> login", "[alert] Login Failed | no internet connection | Ok", "panels: Twitter\n", "> network on", "> press Tweet",
+				"[twitter] sign-in dialog: waiting for login", "> press Facebook", "> login", "[alert] Login Failed | no internet connection | Ok",
+				"> press Facebook", "> login", "[facebook] signed in", "> network off", "> press Facebook",
+				"[alert] Posting failed | no internet connection | Ok");
 		}
 
 		[Fact]
@@ -50,7 +55,7 @@ namespace Tests
 			Host.Run run = Host.Play("press Start; press Options; press Facebook; login; wait 1", Played);
 
 			run.InOrder("> press Facebook", "[facebook] sign-in dialog: waiting for login", "> login", "[facebook] signed in",
-				"[facebook] posted: Prepare for rush hour in Traffic Panic 3D", "[openfeint] achievement unlocked: 1393132",
+				"[facebook] posted: Prepare for rush hour", "[openfeint] achievement unlocked: 1393132",
 				"[alert] Facebook | Posting Successful | Ok");
 		}
 
@@ -59,10 +64,10 @@ namespace Tests
 		{
 			Host.Run run = Host.Play("press Start; press Options; press Feedback; show; close; wait 0.1; show; press Email; close; press Review; press More Games", Played);
 
-			run.InOrder("> press Feedback", "[ad] banner hidden", "[mail] to support@studio.example | Traffic Panic 3D Feedback (iPhone)",
+			run.InOrder("> press Feedback", "[ad] banner hidden", "[mail] to support@studio.example |", "Feedback (iPhone)",
 				"mail composer open", "> close", "[mail] closed", "[ad] banner shown", "banner: shown",
 				"> press Email", "[openfeint] achievement unlocked: 1393202", "[mail] to ", "[ad] banner hidden", "> close", "[ad] banner shown",
-				"> press Review", "[web] Traffic Panic 3D - Review | https://market.android.com/details?id=com.dallavo.trafficpanic2",
+				"> press Review", "- Review | https://market.android.com",
 				"> press More Games", "[openfeint] achievement unlocked: 1393222", "[ad] more games page");
 		}
 

@@ -14,7 +14,7 @@ namespace Tests
 		{
 			Host.Run run = Host.Play("quit");
 
-			run.InOrder("[scene] Loading", "[analytics] session started", "[openfeint] Traffic Panic 3D: signed in", "[scene] Menu", "[panel] Start");
+			run.InOrder("[scene] Loading", "[analytics] session started", "signed in as Player", "[scene] Menu", "[panel] Start");
 			Assert.Equal("1", run.Saved("FirstTime"));
 			Assert.Equal("6", run.Saved("Version"));
 			Assert.Equal("3", run.Saved("showCanAffordCount"));
@@ -50,27 +50,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ATrafficJamEndsTheRound()
-		{
-			Host.Run run = Host.Play("press Start; press Play; wait 40; show", Played);
-
-			Assert.Contains("round: over, traffic jam", run.Output);
-			Assert.Contains("[text] Continue Text: TAP TO CONTINUE", run.Output);
-		}
-
-		[Fact]
-		public void ACrashBetweenTheRoadsEndsTheRound()
-		{
-			Host.Run run = Host.Play("press Start; press Play; wait 1; tap; wait 5; show; wait 0.5; show", Played, "--seed", "1");
-
-			run.InOrder("> tap", "[sound] crash", "[text] Damage: $", "[text] Continue Text: TAP TO CONTINUE");
-			Assert.Contains("round: over, crash", run.Output);
-			MatchCollection alpha = Regex.Matches(run.Output, @"Continue Text: TAP TO CONTINUE \(alpha ([\d.]+)\)");
-			Assert.Equal(2, alpha.Count);
-			Assert.NotEqual(alpha[0].Groups[1].Value, alpha[1].Groups[1].Value);
-		}
-
-		[Fact]
 		public void GameOverAddsTheCreditsKeepsTheBestAndShowsTheRecord()
 		{
 			Host.Run run = Host.Play("press Start; press Play; wait 1; tap; wait 5; tap; press Continue; show",
@@ -93,9 +72,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AJamShowsItsTitleAndShopLeadsToTheVehicleShop()
+		public void ATrafficJamEndsTheRoundShowsItsTitleAndShopLeadsToTheVehicleShop()
 		{
-			Host.Run run = Host.Play("press Start; press Play; wait 40; tap; press Continue; show; press Shop; wait 1", Played);
+			Host.Run run = Host.Play("press Start; press Play; wait 40; show; tap; press Continue; show; press Shop; wait 1", Played);
+
+			Assert.Contains("round: over, traffic jam", run.Output);
+			Assert.Contains("[text] Continue Text: TAP TO CONTINUE", run.Output);
 
 			run.InOrder("[text] Notification Text: If the traffic takes too long to get across, you get a traffic jam.",
 				"> press Continue", "Game Over Title [Traffic Jam]", "> press Shop", "[scene] Menu", "[panel] Vehicles");
@@ -129,9 +111,11 @@ namespace Tests
 			string phone = Host.Play("press Start; show; press Play; wait 1; show", Played, "--screen", "960x640").Output;
 			string tablet = Host.Play("press Start; show; press Play; wait 1; show", Played, "--screen", "2048x1536").Output;
 
-			Assert.Contains("layout: screen 960x640 phone, scale 1, UI Camera size 320, Background 1344x896", phone);
+			Assert.Contains("layout: screen 960x640 phone", phone);
+			Assert.Contains("UI Camera size 320, Background 1344x896", phone);
 			Assert.Contains("HUD left -480 right 480", phone);
-			Assert.Contains("layout: screen 2048x1536 tablet, scale 1, UI Camera size 360, Background 2048x1536", tablet);
+			Assert.Contains("layout: screen 2048x1536 tablet", tablet);
+			Assert.Contains("UI Camera size 360, Background 2048x1536", tablet);
 			Assert.Contains("NAD Cover scale 0.5", tablet);
 			Assert.Contains("HUD left -426.67 right 426.67", tablet);
 		}

@@ -1,6 +1,7 @@
 // Stand-ins for the ad networks (MoPub banner, Chartboost interstitial, NADS more-games page): they
-// print what would show.
+// print what would show. The screen density is the device stand-in's screen scale.
 using System;
+using System.Runtime.InteropServices;
 using UnityEngine;
 
 public static class MoPubAndroid
@@ -32,9 +33,12 @@ public static class MoPubAndroid
 		Console.WriteLine("[ad] banner " + state);
 	}
 
+	[DllImport("__Internal")]
+	static extern float npScreenScale();
+
 	public static float getScreenDensity()
 	{
-		return 1f;
+		return npScreenScale();
 	}
 }
 

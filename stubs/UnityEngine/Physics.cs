@@ -14,7 +14,6 @@ namespace UnityEngine
 		public float mass = 1f;
 		public Vector3 velocity;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public Vector3 centerOfMass;
 
 		/// <summary>Changes the velocity by force over mass.</summary>
@@ -169,7 +168,7 @@ namespace UnityEngine
 				return;
 			Vector3 v = body.velocity;
 			Vector3 p = body.transform.position;
-			if (body.useGravity && p.y > 0)
+			if (p.y > 0)
 				v.y -= Gravity * dt;
 			p += v * dt;
 			if (p.y <= 0)

@@ -141,7 +141,7 @@ namespace Example
 			UIPanel achievements = Panel("Achievements", ui);
 			GameObject achievementItem = Engine.Detached(() => ListItem<AchievementItem>("Achievement Item", (a, root) =>
 			{
-				a.image = Add<Sprite>(Obj("Icon", root));
+				a.image = Add<Sprite>(Obj("Icon", root), s => s.texture = new Texture2D("Achievement"));
 				a.title = Text("Title", root);
 				a.description = Text("Description", root);
 			}));

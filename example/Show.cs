@@ -32,6 +32,9 @@ namespace Example
 				PackedSprite sprite = g.GetComponent<PackedSprite>();
 				if (sprite != null && sprite.playing.Length > 0)
 					Console.WriteLine("  " + g.name + " [" + sprite.playing + "]");
+				Sprite icon = g.GetComponent<Sprite>();
+				if (icon != null && icon.texture != null)
+					Console.WriteLine("  " + g.name + " [" + icon.texture.name + "]");
 			}
 			Console.WriteLine("buttons: " + Program.ButtonList());
 			foreach (UIScrollList list in visible.Select(g => g.GetComponent<UIScrollList>()).Where(l => l != null && l.Count > 0))

@@ -27,10 +27,9 @@ public class AchievementController : MonoBehaviour
     private bool doneInitialisation = false;
 
     /// <summary>
-    /// Static so ReportAchievement can reach it. It stays null until some controller's Start has
-    /// run, so ReportAchievement must not be called before that.
+    /// Static so ReportAchievement can reach it. Each controller's Start makes a new one.
     /// </summary>
-    private static OpenFeintFacade openFeint;
+    private static OpenFeintFacade openFeint = new OpenFeintFacade();
 
     /// <summary>
     /// Chooses which form the properties below return: the dotted string when true, the numeric
@@ -304,14 +303,14 @@ public class AchievementController : MonoBehaviour
                      iPhone = false;
                     // Resources.Load returns null when nothing exists at that path. The row then
                     // keeps the texture from its prefab.
-                    Texture2D icon = (Texture2D) Resources.Load("AchievementIcons/LOCKED");
+                    Texture2D icon = (Texture2D) Resources.Load("AchievementIcons/" + achievementInstance.Get<string>("resourceID"));
                     if (icon != null)
                     {
                         itemScript.image.SetTexture(icon);
                     }
                     else
                     {
-                        icon = (Texture2D) Resources.Load("AchievementIcons/LOCKED");
+                        icon = (Texture2D) Resources.Load("AchievementIcons/" + achievementInstance.Get<string>("resourceID"));
                         if (icon != null)
                         {
                             itemScript.image.SetTexture(icon);

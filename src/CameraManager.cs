@@ -157,7 +157,7 @@ public sealed class CameraManager : DallaVo.SingletonBase<CameraManager>
 						if (tank.target)
 						{
 							average += tank.target.position * 150.0f;
-							add += 150.0f;
+							priority += 150.0f;
 						}
 
 						this.somethingToSee = true;

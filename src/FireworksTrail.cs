@@ -25,7 +25,8 @@ public class FireworksTrail : MonoBehaviour
 		None,
 		Reset,
 		Trail,
-		Explode
+		Explode,
+		Wait
 	}
 	private FireState state = FireState.None;
 	
@@ -61,6 +62,7 @@ public class FireworksTrail : MonoBehaviour
 		{
 		case FireState.None:
 			StartCoroutine( WaitToStart() );
+			state = FireState.Wait;
 			break;
 		
 		case FireState.Reset:

@@ -24,6 +24,7 @@ public class LaneController : MonoBehaviour
 	
 	private ArrayList allowedVehicles;
 	private ArrayList allowedVehiclesNoEmergency;
+	private int baseVehicleCount;
 	public VehicleController[] excludedVehicles;
 	public bool playerControlled = false;
 	public float laneStopPoint = DEFAULT_STOP_POINT;
@@ -400,20 +401,21 @@ public class LaneController : MonoBehaviour
 		if (spawnTrucks == true)
 		{
 			// Random.Range with ints excludes the upper bound. Before trucks are enabled, the last
-			// two list entries are never picked.
+			// two entries of the base list, the truck and the bus, are never picked.
 			index = Random.Range(0, list.Count);
 			result = (VehicleController)list[index];
 		}
 		else
 		{
 			index = Random.Range(0, list.Count - 2);
+			if(index >= baseVehicleCount - 2) index += 2;
 			result = (VehicleController)list[index];
 		}
 		
 		// On player lanes only one bus-slot vehicle is active at a time. While playerBus is set,
 		// the entry before it is used instead.
 		if(playerControlled)
-		{	if(index == list.Count-1)
+		{	if(index == baseVehicleCount-1)
 			{
 				if(!gameManager.playerBus)
 				{
@@ -424,7 +426,7 @@ public class LaneController : MonoBehaviour
 					result = (VehicleController)list[index-1];
 				}
 			}
-			else if(index == list.Count)
+			else if(index == baseVehicleCount-2)
 			{
 				if(!gameManager.playerTruck)
 				{
@@ -450,6 +452,7 @@ public class LaneController : MonoBehaviour
 		}
 		
 		allowedVehiclesNoEmergency = new ArrayList(allowedVehicles);
+		baseVehicleCount = allowedVehicles.Count;
 		
 		AddPaidForVehicles();
 	}

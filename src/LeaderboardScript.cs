@@ -36,10 +36,9 @@ public class LeaderboardScript : MonoBehaviour
 	private string boardName;
 	
 	/// <summary>
-	/// Static so ReportLeaderBoardScores can use it. It stays unset until a LeaderboardScript has
-	/// run Start.
+	/// Static so ReportLeaderBoardScores can use it. Each LeaderboardScript's Start makes a new one.
 	/// </summary>
-	static OpenFeintFacade openFeint;
+	static OpenFeintFacade openFeint = new OpenFeintFacade();
 	AndroidJavaObject highscores;
 	
 	void Awake()

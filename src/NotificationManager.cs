@@ -164,7 +164,7 @@ public class NotificationManager : MonoBehaviour
 			PlayerPrefs.SetInt("FirstHiScore",1);
 			notificationParent.SetActiveRecursively(true);
 			type = NotificationType.HiScore;
-			ActivateDisplay(false);
+			ActivateDisplay(true);
 	}
 	
 	public void Dismiss()
@@ -440,6 +440,10 @@ public class NotificationManager : MonoBehaviour
 			image2.PlayAnim("Crash");
 			title.PlayAnim("FirstCrash");
 			centerAlignedText.Text = "Oops, you caused your first crash! Don't worry though, big scores and massive crashes both earn juicy Credits!";
+			Combo_ZeroContinue();
+			break;
+		case NotificationType.HiScore:
+			title.PlayAnim("HiScore");
 			Combo_ZeroContinue();
 			break;
 		case NotificationType.UnlockAll:

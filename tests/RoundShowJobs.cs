@@ -51,12 +51,12 @@ namespace Tests
 		[Fact]
 		public void ShopVehiclesJoinTheTraffic()
 		{
-			Host.Run emergency = Host.Play("press Start; press Play; wait 6; show; wait 0.1; show",
-				"{\"FirstTime\": 1, " + AllVehicles + "\"000110100\"}", "--seed", "13");
-			Host.Run taxis = Host.Play("press Start; press Play; wait 6; show; tap; wait 3; show",
-				"{\"FirstTime\": 1, " + AllVehicles + "\"111001000\"}", "--seed", "7");
+			Host.Run emergency = Host.Play("press Start; press Play; wait 6; show; wait 0.4; show",
+				"{\"FirstTime\": 1, " + AllVehicles + "\"000110100\"}", "--seed", "22");
+			Host.Run taxis = Host.Play("press Start; press Play; wait 4.8; show; wait 1.2; show; tap; wait 3; show",
+				"{\"FirstTime\": 1, " + AllVehicles + "\"111001000\"}", "--seed", "42");
 			Host.Run tanks = Host.Play("press Start; press Play; wait 6; tap; wait 12; show",
-				"{\"FirstTime\": 1, " + AllVehicles + "\"000000011\"}", "--seed", "12");
+				"{\"FirstTime\": 1, " + AllVehicles + "\"000000011\"}", "--seed", "8");
 
 			Assert.Contains("[sound] sirenPolice", emergency.Output);
 			Assert.Contains("Lane 1 (player) 2 stopping, Lane 2 (player) 2 stopping, Lane 3 1 stopping, Lane 4 1 stopping", emergency.Output);
@@ -64,6 +64,10 @@ namespace Tests
 			Assert.Contains("Police Car lights Blue Light", emergency.Output);
 			taxis.InOrder("[sound] beeeeeeepSound", "Taxi lights Headlight 1, Headlight 2");
 			Assert.Contains("| Trailer Car", taxis.Output);
+			// Before the truck delay the paid vehicles come, and no truck or bus.
+			string early = Regex.Match(taxis.Output, "vehicles: .*").Value;
+			Assert.Contains("| Das Sporta", early);
+			Assert.DoesNotMatch(@"\| (Truck|Bus)\b", early);
 			Assert.Contains("vehicles: Parked Italiano | Parked Italiano | Parked Das Sporta | Parked Das Sporta", taxis.Output);
 			tanks.InOrder("[log] Tank targeting Fuel Tanker(Clone)", "[sound] cannon", "Tank lights Muzzle Flash");
 			Assert.Matches(@"Fuel Tanker damage [\d.]+ on fire exploding", tanks.Output);

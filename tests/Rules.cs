@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using DallaVo;
 using UnityEngine;
 using Xunit;
@@ -105,6 +107,62 @@ namespace Tests
 			cameras.UpdateAverageCollisionLocation();
 			Assert.True(cameras.IsWideAngle());
 			Assert.False(cameras.IsReallyWide());
+
+			// A tank aiming at a target: the tank weighs 200.25 and its target 150.
+			idle.transform.position = new Vector3(10, 0, 0);
+			burning.transform.position = new Vector3(12, 0, 0);
+			TankVengence tank = idle.gameObject.AddComponent<TankVengence>();
+			tank.target = new GameObject("target").transform;
+			tank.target.position = new Vector3(100, 0, 0);
+			foreach (string field in new[] { "canShoot", "targetNear", "upright" })
+				typeof(TankVengence).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tank, true);
+			cameras.UpdateAverageCollisionLocation();
+			Assert.Equal((10 * 200.25f + 100 * 150 + 12 * 6) / 356.25f, controller.collisionCube.transform.position.x, 3);
+		}
+
+		[Fact]
+		public void APlayerLaneTakesNoTruckOrBusBeforeTheTruckDelayAndOneTruckAtATime()
+		{
+			VehicleController Vehicle(string name) => new GameObject(name).AddComponent<VehicleController>();
+			VehicleController truck = Vehicle("Truck"), bus = Vehicle("Bus");
+			truck.truck = true;
+			bus.bus = true;
+			GameManager gm = new GameObject("Game Manager").AddComponent<GameManager>();
+			gm.allowedVehicles = new[] { Vehicle("Car"), Vehicle("Sports Car"), truck, bus };
+			gm.taxi = Vehicle("Taxi");
+			TrafficShopItemHandler.Instance.UnlockVehicle(0);
+			TrafficShopItemHandler.Instance.SelectVehicle(0, true);
+			LaneController lane = new GameObject("Lane").AddComponent<LaneController>();
+			lane.playerControlled = true;
+			lane.excludedVehicles = new VehicleController[0];
+			lane.gameManager = gm;
+			const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+			typeof(LaneController).GetMethod("BuildAllowedVehiclesList", hidden).Invoke(lane, new object[] { gm });
+			MethodInfo getVehicle = typeof(LaneController).GetMethod("GetVehicle", hidden);
+			VehicleController[] Picks() => Enumerable.Range(0, 60).Select(_ => { gm.playerBus = false; return (VehicleController)getVehicle.Invoke(lane, null); }).ToArray();
+
+			VehicleController[] early = Picks();
+			Assert.Contains(gm.taxi, early);
+			Assert.DoesNotContain(truck, early);
+			Assert.DoesNotContain(bus, early);
+
+			typeof(LaneController).GetField("spawnTrucks", hidden).SetValue(lane, true);
+			gm.playerTruck = true;
+			VehicleController[] late = Picks();
+			Assert.Contains(bus, late);
+			Assert.DoesNotContain(truck, late);
+		}
+
+		[Fact]
+		public void ScoresAndAchievementsReportedBeforeTheirScreensOpenReachTheService()
+		{
+			new OpenFeintFacade().Init("", "", "", "", 0);
+			LeaderboardScript.ReportLeaderBoardScores(321, 54);
+			AchievementController.ReportAchievement("1388402", 100);
+
+			AndroidJavaObject scores = new OpenFeintFacade().GetHighScoresFromLeaderBoardId(LeaderboardScript.AndroidLeaderIDScore);
+			Assert.Equal(321L, scores.Call<AndroidJavaObject>("get", 0).Get<long>("score"));
+			Assert.Equal(1, new OpenFeintFacade().GetAchievements().Call<int>("size"));
 		}
 	}
 }

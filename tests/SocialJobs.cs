@@ -11,13 +11,16 @@ namespace Tests
 		[Fact]
 		public void AchievementsAreReportedAndListed()
 		{
-			Host.Run run = Host.Play("press Start; press Shop; press Taxi; alert Buy; press Back; press Achievements; wait 0.5; network off; "
+			Host.Run run = Host.Play("press Start; press Shop; press Taxi; alert Buy; press Back; press Achievements; wait 0.5; show; network off; "
 				+ "press OpenFeint; alert Okay; network on; press OpenFeint", "{\"FirstTime\": 1, \"CurrencyManager_Currency\": 3000}");
 
 			run.InOrder("> alert Buy", "[openfeint] achievement unlocked: 1384632", "> press Achievements", "[panel] Achievements",
 				"[text] Title: Achievement 1384632", "[text] Description: Unlocked", "> press OpenFeint",
 				"[alert] Not Connected | Connect to the internet to retrieve leaderboard information. | Okay", "> press OpenFeint",
 				"[openfeint] achievements dashboard");
+			// The unlocked achievement keeps its own icon, not the locked one.
+			Assert.Contains("Icon [Achievement]", run.After("> show"));
+			Assert.DoesNotContain("Icon [LOCKED]", run.Output);
 		}
 
 		[Fact]

@@ -47,12 +47,12 @@ public class OpenFeintFacade
 		return new AndroidJavaObject(entries);
 	}
 
-	/// <summary>The unlocked achievements: each with "title", "description" and "isUnlocked".</summary>
+	/// <summary>The unlocked achievements: each with "resourceID", "title", "description" and "isUnlocked".</summary>
 	public AndroidJavaObject GetAchievements()
 	{
 		return new AndroidJavaObject(unlocked.Select(id => (object)new Dictionary<string, object>
 		{
-			{ "title", "Achievement " + id }, { "description", "Unlocked" }, { "isUnlocked", true }
+			{ "resourceID", id.ToString() }, { "title", "Achievement " + id }, { "description", "Unlocked" }, { "isUnlocked", true }
 		}).ToList());
 	}
 

@@ -86,12 +86,14 @@ public class CameraController : MonoBehaviour
                 // does not jump. This happens only when SetActiveCamera reports a switch.
                 matrixAngle = preCam.transform.eulerAngles.y;
             }   
+            return;
         }
 
         if (CameraManager.Instance.IsWideAngle())
         {
             // Wide angle lengthens the zone hold from 1.5 s to 2.16 s.
             extraTime = 0.66f;
+            offset = wideOffset;
         }
 
         if (ableToChange || force)

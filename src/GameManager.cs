@@ -422,7 +422,7 @@ public class GameManager : MonoBehaviour
 	
 	public SOUND GetAlarm()
 	{
-		return (SOUND)Random.Range((int)SOUND.ALARM_1, (int)SOUND.ALARM_5);
+		return (SOUND)Random.Range((int)SOUND.ALARM_1, (int)SOUND.ALARM_5 + 1);
 	}
 	
 	public void PlayCrash(float severity)
@@ -434,7 +434,7 @@ public class GameManager : MonoBehaviour
 		if(actualVolume > 1.0f)
 			actualVolume = 1.0f;
 		
-		SOUND s =  (SOUND)Random.Range((int)SOUND.CRASH_1, (int)SOUND.CRASH_4);
+		SOUND s =  (SOUND)Random.Range((int)SOUND.CRASH_1, (int)SOUND.CRASH_4 + 1);
 		PlaySound(s, true, actualVolume);
 	}
 	
@@ -443,7 +443,7 @@ public class GameManager : MonoBehaviour
 		if(gameOver) return;
 		if(Time.timeSinceLevelLoad - timeSinceStop < 0.25f)
 		{
-			SOUND s =  (SOUND)Random.Range((int)SOUND.SKID_1, (int)SOUND.SKID_3);
+			SOUND s =  (SOUND)Random.Range((int)SOUND.SKID_1, (int)SOUND.SKID_3 + 1);
 			PlaySound(s);
 		}
 	}
@@ -462,7 +462,7 @@ public class GameManager : MonoBehaviour
 	
 	public void PlayAlarm()
 	{
-		SOUND s = (SOUND)Random.Range((int)SOUND.ALARM_1, (int)SOUND.ALARM_5);
+		SOUND s = (SOUND)Random.Range((int)SOUND.ALARM_1, (int)SOUND.ALARM_5 + 1);
 		PlaySound(s, 0.15f);
 	}
 	
@@ -582,7 +582,7 @@ public class GameManager : MonoBehaviour
 	
 	private bool AudioPlayedThisFrame()
 	{
-		if((clipsPlayedThisFrame + 1) < MAX_CLIPS_PLAYED_IN_A_FRAME)
+		if(clipsPlayedThisFrame < MAX_CLIPS_PLAYED_IN_A_FRAME)
 		{
 			clipsPlayedThisFrame++;
 			return false;

@@ -22,7 +22,7 @@ public class LoadGameScript : MonoBehaviour
         {
             yield return null;
         }
-        Destroy(this);
+        Destroy(gameObject);
     }
 
     void Awake()

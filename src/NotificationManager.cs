@@ -618,7 +618,7 @@ public class NotificationManager : MonoBehaviour
 		Vector3 v = priceText.transform.position;
 		v.y += 10;
 		priceText.transform.position = v;
-		int randomness = UnityEngine.Random.Range(0, 2);
+		int randomness = UnityEngine.Random.Range(0, 3);
 		switch(randomness)
 		{
 		case 0:

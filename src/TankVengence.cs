@@ -78,7 +78,7 @@ public class TankVengence : MonoBehaviour
 		upright = true;
 		
 		// if forward is directly towards target then shoot at it
-		if(Mathf.Abs(Vector3.Dot(turret.forward, directionToTarget.normalized)) > 0.99f && shootTimesUp)
+		if(Vector3.Dot(turret.forward, directionToTarget.normalized) > 0.99f && shootTimesUp)
 		{
 			StartCoroutine(Shoot());
 		}

@@ -179,7 +179,7 @@ namespace Example
 				Particles(trail);
 				Particles(Obj("Burst", trail));
 				int n = i;
-				Add<FireworksTrail>(trail, f => { f.target = new Vector3(n * 8 - 8, 40, n * 4 - 4); f.waitAtStart = n * 0.5f; });
+				Add<FireworksTrail>(trail, f => { f.target = new Vector3(n * 8 - 8, 40, n * 4 - 4); f.waitAtStart = n * 1f; });
 			}
 			Add<ExplosiveObject>(factory, e => { e.fireworks = true; e.particleParent = fireworks; });
 			return factory;

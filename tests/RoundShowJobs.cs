@@ -84,6 +84,7 @@ namespace Tests
 			Assert.Contains("camera: CamFireworks, main camera animating, fov 85", run.Output);
 			run.InOrder("[openfeint] achievement unlocked: 1393262", "[sound] fireworks",
 				"buildings: Firework Factory hit | Pump 1 hit | Pump 2 hit | Car Showroom hit | Crane fallen", "Firework Trail");
+			Assert.Equal(4, Regex.Matches(run.Output.Substring(0, run.Output.IndexOf("> show")), @"\[sound\] fireworks").Count);
 			Assert.Equal("1", run.Saved("ShowroomHit"));
 			Assert.Equal("2", run.Saved("StationHit"));
 			Assert.Equal("5", run.Saved("VehiclesOnFire"));

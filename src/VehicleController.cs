@@ -30,7 +30,7 @@ public class VehicleController : MonoBehaviour
 	public GameManager gameManager;
 	public IndicatorFlasher indicatorFlasher;
 	public Exploder exploder;
-	private float mibelioOffset = 10f;
+	private float damageScoreDivisor = 10f;
 	public RandomExplosion explosionObject;
 	public AudioSource audioSource;
 	public bool isOnFire;
@@ -62,7 +62,7 @@ public class VehicleController : MonoBehaviour
 	private bool collisionLocationUpdated;
 	private Vector3 tankStartingVelocity = Vector3.zero;
 	private Vector3 spawn = Vector3.zero;
-	public float stopPoint = 99999f;
+	public float stopPoint = LaneController.DEFAULT_STOP_POINT;
 	public bool isAlarmOn = true;
 	public float stopGapFront;
 	public float stopGapBehind;
@@ -82,7 +82,7 @@ public class VehicleController : MonoBehaviour
 
 	private void Start ()
 	{
-		cachedTrans = base.transform;
+		cachedTrans = transform;
 		direction = cachedTrans.forward;
 		if (gameObject.tag != "Vehicle") {
 			Debug.LogError ("Vehicle " + name + " not tagged as a vehicle");
@@ -113,16 +113,16 @@ public class VehicleController : MonoBehaviour
 			audioSource.clip = gameManager.GetAudioClip (alarmSound);
 		}
 		exploder = gameObject.GetComponent<Exploder>();
-		spawn = base.transform.position;
+		spawn = transform.position;
 		// A zero offset keeps Unity's computed centre. Otherwise it is measured from the collider
 		// centre: offset -1 with centre y 0.8 gives y -0.2.
 		if (centerOfGravityOffset != 0f) {
-			float num = 0f;
-			BoxCollider component = GetComponent<BoxCollider>();
-			if (component != null) {
-				num = component.center.y;
+			float colliderCenterY = 0f;
+			BoxCollider boxCollider = GetComponent<BoxCollider>();
+			if (boxCollider != null) {
+				colliderCenterY = boxCollider.center.y;
 			}
-			rigidbody.centerOfMass = new Vector3 (0f, centerOfGravityOffset + num, 0f);
+			rigidbody.centerOfMass = new Vector3 (0f, centerOfGravityOffset + colliderCenterY, 0f);
 		}
 
 	}
@@ -155,33 +155,33 @@ public class VehicleController : MonoBehaviour
 	private void OnDrawGizmos ()
 	{
 		if (isStopping) {
-			Vector3 position = spawn + base.transform.forward * stopPoint;
+			Vector3 stopPosition = spawn + transform.forward * stopPoint;
 			Gizmos.color = new Color(1f, 1f, 0f, 1f);
-			Gizmos.DrawCube(position, Vector3.one);
+			Gizmos.DrawCube(stopPosition, Vector3.one);
 		}
-		Vector3 vector = Vector3.zero;
-		vector.z += GetHalfLength (true);
-		Vector3 vector2 = vector;
-		vector.x -= 1.5f;
-		vector2.x += 1.5f;
-		vector = base.transform.TransformPoint (vector);
-		vector2 = base.transform.TransformPoint (vector2);
-		Vector3 vector3 = Vector3.zero;
-		vector3.z -= GetHalfLength (false);
-		Vector3 vector4 = vector3;
-		vector3.x -= 1.5f;
-		vector4.x += 1.5f;
-		vector3 = base.transform.TransformPoint (vector3);
-		vector4 = base.transform.TransformPoint (vector4);
+		Vector3 frontLeft = Vector3.zero;
+		frontLeft.z += GetHalfLength (true);
+		Vector3 frontRight = frontLeft;
+		frontLeft.x -= 1.5f;
+		frontRight.x += 1.5f;
+		frontLeft = transform.TransformPoint (frontLeft);
+		frontRight = transform.TransformPoint (frontRight);
+		Vector3 backLeft = Vector3.zero;
+		backLeft.z -= GetHalfLength (false);
+		Vector3 backRight = backLeft;
+		backLeft.x -= 1.5f;
+		backRight.x += 1.5f;
+		backLeft = transform.TransformPoint (backLeft);
+		backRight = transform.TransformPoint (backRight);
 		if (!isStopping) {
 			Gizmos.color = new Color (0f, 1f, 0f, 1f);
 		} else {
 			Gizmos.color = new Color (1f, 0f, 0f, 1f);
 		}
-		Gizmos.DrawLine (vector2, vector);
-		Gizmos.DrawLine (vector, vector3);
-		Gizmos.DrawLine (vector3, vector4);
-		Gizmos.DrawLine (vector4, vector2);
+		Gizmos.DrawLine (frontRight, frontLeft);
+		Gizmos.DrawLine (frontLeft, backLeft);
+		Gizmos.DrawLine (backLeft, backRight);
+		Gizmos.DrawLine (backRight, frontRight);
 	}
 
 	private void OnCollisionEnter (Collision other)
@@ -216,8 +216,8 @@ public class VehicleController : MonoBehaviour
 			if (other.gameObject.tag == "Vehicle" && other.contacts.Length >= 1 && rigidbody != null && !gameObject.name.Contains("Trailer") && !other.gameObject.name.Contains("Trailer")) {
 				// Upward kick, for example mass 1600 at 20 relative speed: 0.1*40*(10..20) gives
 				// 40 to 80.
-				float num = 0.1f * Mathf.Sqrt (rigidbody.mass) * Random.Range (0.5f * other.relativeVelocity.magnitude, other.relativeVelocity.magnitude);
-				rigidbody.AddForceAtPosition (Vector3.up * num, other.contacts [0].point);
+				float kickForce = 0.1f * Mathf.Sqrt (rigidbody.mass) * Random.Range (0.5f * other.relativeVelocity.magnitude, other.relativeVelocity.magnitude);
+				rigidbody.AddForceAtPosition (Vector3.up * kickForce, other.contacts [0].point);
 			}
 			gameManager.GameOver = true;
 			gameManager.PlayCrash (other.relativeVelocity.magnitude);
@@ -234,15 +234,15 @@ public class VehicleController : MonoBehaviour
 			}
 		}
 		// Ground contacts add no damage.
-		float num2 = 0f;
+		float impactSpeed = 0f;
 		if (other.gameObject.tag != "Ground") {
-			num2 = other.relativeVelocity.magnitude;
+			impactSpeed = other.relativeVelocity.magnitude;
 		}
-		if ((bool)gameManager) {
+		if (gameManager) {
 			if (gameManager.GameOver) {
 				// Damage accumulates only after game over. hasExploded keeps the detonation to
 				// once.
-				damage += num2;
+				damage += impactSpeed;
 				if(damage >= explosionDamageThreshold && hasExploded == false) {
 					hasExploded = true;
 					RandomExplosion re=gameObject.AddComponent<RandomExplosion>();
@@ -253,7 +253,7 @@ public class VehicleController : MonoBehaviour
 			}
 			// Score is awarded even before game over. For example, speed 30 with multiplier 1
 			// gives 3 points.
-			gameManager.AwardDamage (num2 * damageMultiplier / mibelioOffset);
+			gameManager.AwardDamage (impactSpeed * damageMultiplier / damageScoreDivisor);
 		}
 	}
 
@@ -339,17 +339,17 @@ public class VehicleController : MonoBehaviour
 	/// </summary>
 	public float GetHalfLength (bool frontHalf)
 	{
-		BoxCollider component = GetComponent<BoxCollider>();
-		float num = component.extents.z;
+		BoxCollider boxCollider = GetComponent<BoxCollider>();
+		float halfLength = boxCollider.extents.z;
 		if (frontHalf) {
-			num += stopGapFront;
-			num += component.center.z;
+			halfLength += stopGapFront;
+			halfLength += boxCollider.center.z;
 		} else {
-			num -= component.center.z;
-			num += stopGapBehind;
+			halfLength -= boxCollider.center.z;
+			halfLength += stopGapBehind;
 		}
-		num *= base.transform.localScale.z;
-		return num;
+		halfLength *= transform.localScale.z;
+		return halfLength;
 	}
 
 	public void Explode()

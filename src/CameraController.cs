@@ -174,27 +174,27 @@ public class CameraController : MonoBehaviour
             GameObject target = CameraManager.Instance.MatrixModeObject();
             // Orbits at 500 degrees per second, so a full circle takes about 0.72 s, at radius 20
             // and height 7.
-            matrixAngle += Time.deltaTime * 500.0f;
+            matrixAngle += Time.deltaTime * CameraManager.matrixCamAngleSpeed;
 
-            Vector3 move3 = new Vector3(Mathf.Sin(matrixAngle * Mathf.Deg2Rad) * 20f, 7.0f, Mathf.Cos(matrixAngle * Mathf.Deg2Rad) * 20f);
+            Vector3 orbitOffset = new Vector3(Mathf.Sin(matrixAngle * Mathf.Deg2Rad) * CameraManager.matrixCamRadius, CameraManager.matrixCamHeight, Mathf.Cos(matrixAngle * Mathf.Deg2Rad) * CameraManager.matrixCamRadius);
 
             Camera cam = cameraList[(int) CameraId.CamMatrix];
 
-            cam.transform.position = target.transform.position + move3;
+            cam.transform.position = target.transform.position + orbitOffset;
             cam.transform.LookAt(target.transform.position);
         }
 
-        // Indices 9 to 11 are CamFireworks, CamReallyWide and CamGas, which keep their own aim.
+        // CamFireworks, CamReallyWide and CamGas keep their own aim.
         // Every other camera turns toward the cube at up to 15 degrees per second.
-        if (currentCamera != cameraList[9] && currentCamera != cameraList[10] && currentCamera != cameraList[11])
+        if (currentCamera != cameraList[(int)CameraId.CamFireworks] && currentCamera != cameraList[(int)CameraId.CamReallyWide] && currentCamera != cameraList[(int)CameraId.CamGas])
         {
             cachedCubeTrans = collisionCube.transform;
             // Skipped when the positions are equal, because LookRotation needs a non-zero
             // direction.
             if (cachedCubeTrans.position != currentCamera.transform.position)
             {
-                Quaternion lookSat = Quaternion.LookRotation(cachedCubeTrans.position - currentCamera.transform.position);
-                currentCamera.transform.rotation = Quaternion.RotateTowards(currentCamera.transform.rotation, lookSat, 15 * Time.deltaTime);
+                Quaternion lookAtCube = Quaternion.LookRotation(cachedCubeTrans.position - currentCamera.transform.position);
+                currentCamera.transform.rotation = Quaternion.RotateTowards(currentCamera.transform.rotation, lookAtCube, 15 * Time.deltaTime);
             }
         }
 
@@ -212,10 +212,10 @@ public class CameraController : MonoBehaviour
     /// </summary>
     void SnapCamera()
     {
-        if (currentCamera != cameraList[9] && currentCamera != cameraList[10] && currentCamera != cameraList[11])
+        if (currentCamera != cameraList[(int)CameraId.CamFireworks] && currentCamera != cameraList[(int)CameraId.CamReallyWide] && currentCamera != cameraList[(int)CameraId.CamGas])
         {
-            Quaternion lookSat = Quaternion.LookRotation(cachedCubeTrans.position - currentCamera.transform.position);
-            currentCamera.transform.rotation = lookSat;
+            Quaternion lookAtCube = Quaternion.LookRotation(cachedCubeTrans.position - currentCamera.transform.position);
+            currentCamera.transform.rotation = lookAtCube;
         }
     }
 }

@@ -24,7 +24,7 @@ public class CraneFall : MonoBehaviour {
 	void Update () {
 		// Recomputed every frame. With InsuranceFraud on, the default threshold becomes 2000.
 		float falldamage = damageFallAmount;
-		if (DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.InsuranceFraud)
+		if (DallaVo.TrafficShopItemHandler.Instance.InsuranceFraud)
 		{
 			falldamage *= 2.0f;
 		}

@@ -154,7 +154,6 @@ public class NotificationManager : MonoBehaviour
 	private bool firstJam;
 	private bool firstHiScore;
 	private bool likedOnFacebook;
-	private static Dictionary<string, int> s;
 	public void ShowHiScore(bool isScore, int score)
 	{
 		this.isScore = isScore;
@@ -217,7 +216,7 @@ public class NotificationManager : MonoBehaviour
 			bannerCurrency.Text = DallaVo.CurrencyManager.GetCurrency().ToString("N0");
 			PlayerPrefs.SetInt("DoneLikeAlready",1);
 		}
-		DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDFacebookLike);
+		ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDFacebookLike);
 		EtceteraAndroid.showWebView("Traffic Panic 3D - Like us on facebook!", "http://www.facebook.com/dallavo");
 		Dismiss();
 	}
@@ -258,25 +257,25 @@ public class NotificationManager : MonoBehaviour
 		eligibleTypes.Clear();
 		
 		// Firework Factory
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(0))
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(0))
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetBuildingPrice(0)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_City_Fireworks_Factory);
 		}
 		// Gas Station
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(1)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(1)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetBuildingPrice(1)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_City_Gas_Station);
 		}
 		//Car Showroom
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(2)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(2)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetBuildingPrice(2)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_City_Car_Showroom);
 		}
 		//Demolition Site
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(3)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(3)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetBuildingPrice(3)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_City_Demolition_Site);
@@ -284,56 +283,56 @@ public class NotificationManager : MonoBehaviour
 		
 		
 		// Taxi
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(0)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(0)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(0)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Taxi);
 		}
 		// Trailer
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(1)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(1)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(1)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Trailer);
 		}
 		// Das Sporta
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(2)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(2)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(2)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Das_Sporta);
 		}
 		// Police Car
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(3)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(3)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(3)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Police_Car);
 		}
 		// Ambulance
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(4)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(4)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(4)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Ambulance);
 		}
 		
 		// Italiano
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(5)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(5)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(5)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Italiano);
 		}
 		// Fire Truck
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(6)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(6)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(6)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Fire_Truck);
 		}
 		// Fuel Tanker
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(7)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(7)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(7)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Fuel_Tanker);
 		}
 		// Tank
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(8)) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(8)) 
 									&& (DallaVo.CurrencyManager.CanSpendCurrency(ShopPrices.GetVehiclePrice(8)))&& showCount)
 		{
 			eligibleTypes.Add(NotificationType.Shop_Vehicle_Tank);
@@ -342,27 +341,27 @@ public class NotificationManager : MonoBehaviour
 		bool allUnlocked = true;
 		for(int i = 0; i < 4 && allUnlocked; ++i)
 		{
-		    if(!DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(i))
+		    if(!DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(i))
 			{
 				allUnlocked = false;
 			}
 		}
 		for(int i = 0; i < 9 && allUnlocked; ++i)
 		{
-		    if(!DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(i))
+		    if(!DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(i))
 			{
 				allUnlocked = false;
 			}
 		}
 		// Unlock All
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockAll) && !allUnlocked 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.UnlockAll) && !allUnlocked 
 									&& showIAPPopup)
 		{
 			Debug.Log("Unlock all is egigble type");
 			eligibleTypes.Add(NotificationType.UnlockAll);
 		}
 		// Insurance fraud
-		if(!(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.InsuranceFraud) 
+		if(!(DallaVo.TrafficShopItemHandler.Instance.InsuranceFraud) 
 									&& showIAPPopup)
 		{
 			Debug.Log("Insurance fraud is eligble type");
@@ -638,7 +637,7 @@ public class NotificationManager : MonoBehaviour
 		switch(type)
 		{
 		case NotificationType.Shop_Vehicle_Taxi:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(0))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(0))
 			{}
 			else
 			{
@@ -648,7 +647,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_Vehicle_Trailer:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(1))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(1))
 			{}
 			else
 			{
@@ -658,7 +657,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_Vehicle_Das_Sporta:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(2))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(2))
 			{}
 			else
 			{
@@ -668,7 +667,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_Vehicle_Police_Car:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(3))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(3))
 			{}
 			else
 			{
@@ -678,7 +677,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_Vehicle_Ambulance:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(4))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(4))
 			{}
 			else
 			{
@@ -688,7 +687,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_Vehicle_Italiano:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(5))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(5))
 			{}
 			else
 			{
@@ -698,7 +697,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_Vehicle_Fire_Truck:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(6))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(6))
 			{}
 			else
 			{
@@ -708,7 +707,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_Vehicle_Fuel_Tanker:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(7))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(7))
 			{}
 			else
 			{
@@ -718,7 +717,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_Vehicle_Tank:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsVehicleUnlocked(8))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsVehicleUnlocked(8))
 			{}
 			else
 			{
@@ -728,7 +727,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_City_Fireworks_Factory:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(0))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(0))
 			{}
 			else
 			{
@@ -738,7 +737,7 @@ public class NotificationManager : MonoBehaviour
 			}				
 			break;
 		case NotificationType.Shop_City_Gas_Station:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(1))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(1))
 			{}
 			else
 			{
@@ -748,7 +747,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_City_Car_Showroom:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(2))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(2))
 			{}
 			else
 			{
@@ -758,7 +757,7 @@ public class NotificationManager : MonoBehaviour
 			}
 			break;
 		case NotificationType.Shop_City_Demolition_Site:
-			if(DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.IsBuildingUnlocked(3))
+			if(DallaVo.TrafficShopItemHandler.Instance.IsBuildingUnlocked(3))
 			{}
 			else
 			{
@@ -805,118 +804,118 @@ public class NotificationManager : MonoBehaviour
 		{
 		case NotificationType.Shop_Vehicle_Taxi:
 			string nameTaxi = "Taxi";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameTaxi).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameTaxi).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", nameTaxi);
 			UnlockAchievement(nameTaxi);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(0);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(0);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(0));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_Vehicle_Trailer:
 			string nameTrailer = "Trailer";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameTrailer).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameTrailer).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", nameTrailer);
 			UnlockAchievement(nameTrailer);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(1);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(1);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(1));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_Vehicle_Das_Sporta:
 			string nameDasSporta = "Das Sporta";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameDasSporta).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameDasSporta).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", nameDasSporta);
 			UnlockAchievement(nameDasSporta);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(2);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(2);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(2));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_Vehicle_Police_Car:
 			string namePoliceCar = "Police Car";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(namePoliceCar).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(namePoliceCar).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", namePoliceCar);
 			UnlockAchievement(namePoliceCar);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(3);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(3);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(3));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_Vehicle_Ambulance:
 			string nameAmbulance = "Ambulance";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameAmbulance).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameAmbulance).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", nameAmbulance);
 			UnlockAchievement(nameAmbulance);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(4);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(4);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(4));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_Vehicle_Italiano:
 			string nameItaliano = "Italiano";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameItaliano).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameItaliano).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", nameItaliano);
 			UnlockAchievement(nameItaliano);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(5);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(5);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(5));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_Vehicle_Fire_Truck:
 			string nameFireTruck = "Fire Truck";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameFireTruck).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameFireTruck).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", nameFireTruck);
 			UnlockAchievement(nameFireTruck);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(6);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(6);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(6));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_Vehicle_Fuel_Tanker:
 			string nameFuelTanker = "Fuel Tanker";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameFuelTanker).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameFuelTanker).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", nameFuelTanker);
 			UnlockAchievement(nameFuelTanker);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(7);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(7);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(7));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_Vehicle_Tank:
 			string nameTank = "Tank";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameTank).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameTank).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "Vehicle", nameTank);
 			UnlockAchievement(nameTank);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockVehicle(8);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockVehicle(8);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetVehiclePrice(8));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_City_Fireworks_Factory:
 			string nameFireworks = "Firework Factory";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameFireworks).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameFireworks).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "City", nameFireworks);
 			UnlockAchievement(nameFireworks);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockBuilding(0);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockBuilding(0);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetBuildingPrice(0));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_City_Gas_Station:
 			string nameGasStation = "Gas Station";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameGasStation).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameGasStation).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "City", nameGasStation);
 			UnlockAchievement(nameGasStation);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockBuilding(1);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockBuilding(1);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetBuildingPrice(1));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_City_Car_Showroom:
 			string nameCarshowroom = "Car Showroom";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameCarshowroom).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameCarshowroom).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "City", nameCarshowroom);
 			UnlockAchievement(nameCarshowroom);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockBuilding(2);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockBuilding(2);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetBuildingPrice(2));
 			ReloadLevel();
 			break;
 		case NotificationType.Shop_City_Demolition_Site:
 			string nameDemolition = "Demolition Site";
-			DallaVo.SingletonBase<DallaVo.ShopController>.Instance.purchasedItem(nameDemolition).purchased = true;
+			DallaVo.ShopController.Instance.purchasedItem(nameDemolition).purchased = true;
 			FlurryController.ReportPieChartEvent("Shop Purchases", "City", nameDemolition);
 			UnlockAchievement(nameDemolition);
-			DallaVo.SingletonBase<DallaVo.TrafficShopItemHandler>.Instance.UnlockBuilding(3);			
+			DallaVo.TrafficShopItemHandler.Instance.UnlockBuilding(3);			
 			DallaVo.CurrencyManager.RemoveCurrency(ShopPrices.GetBuildingPrice(3));
 			ReloadLevel();
 			break;
@@ -938,43 +937,43 @@ public class NotificationManager : MonoBehaviour
 		switch(name)
 		{
 		case "Taxi":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Taxi);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Taxi);
 			break;
 		case "Police Car":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Police);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Police);
 			break;
 		case "Italiano":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Italiano);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Italiano);
 			break;
 		case "Trailer":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Trailer);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Trailer);
 			break;
 		case "Ambulance":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Ambulance);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Ambulance);
 			break;
 		case "Fuel Tanker":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_FuelTanker);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_FuelTanker);
 			break;
 		case "Fire Truck":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_FireTruck);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_FireTruck);
 			break;
 		case "Das Sporta":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_DasSporta);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_DasSporta);
 			break;
 		case "Tank":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Tank);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_Tank);
 			break;
 		case "Gas Station":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_GasStation);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_GasStation);
 			break;
 		case "Demolition Site":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_DemolitionSite);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_DemolitionSite);
 			break;
 		case "Car Showroom":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_CarShowroom);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_CarShowroom);
 			break;
 		case "Firework Factory":
-			DallaVo.SingletonBase<ChallengeData>.Instance.ReportAchievement(ChallengeData.AchievementIDShop_FireworksFactory);
+			ChallengeData.Instance.ReportAchievement(ChallengeData.AchievementIDShop_FireworksFactory);
 			break;
 		default:
 			break;

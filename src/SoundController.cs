@@ -23,7 +23,7 @@ public class SoundController : MonoBehaviour
 
     void ToggleSound()
     {
-        DallaVo.SingletonBase<SoundManager>.Instance.ToggleSound();
+        SoundManager.Instance.ToggleSound();
     }
 
     void Update()
@@ -34,7 +34,7 @@ public class SoundController : MonoBehaviour
 
     void SetButtons()
     {
-        if (DallaVo.SingletonBase<SoundManager>.Instance.IsSoundOn)
+        if (SoundManager.Instance.IsSoundOn)
         {
             soundOn.SetActive(true);
             soundOff.SetActive(false);

@@ -9,6 +9,6 @@ public class TextController : MonoBehaviour
 	{
 		// Registers itself so TextManager can reach these texts; TextManager calls need this to
 		// have run first.
-		DallaVo.SingletonBase<TextManager>.Instance.TextController = this;
+		TextManager.Instance.TextController = this;
 	}
 }

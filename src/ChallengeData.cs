@@ -403,7 +403,7 @@ public class ChallengeData : DallaVo.SingletonBase<ChallengeData>
 	public Achievement RetrieveStructsWithKey(string key)
 	{
 		// The indexer throws KeyNotFoundException for an unregistered key.
-		return (Achievement) structFromKey[key];
+		return structFromKey[key];
 	}
 	
 	public void ReportAchievement(string dataClassID)

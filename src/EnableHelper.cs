@@ -9,7 +9,6 @@ public class EnableHelper : MonoBehaviour {
 	public Type type;
 	
 	void OnEnable() {
-		Type type = this.type;
 		switch (type) {
 		case Type.ADReminder:
 			if (PurchaseManager.Instance.PurchaseMade || PlayerPrefs.GetInt("UnlockAll") == 1) {

@@ -24,8 +24,8 @@ public class MonoBehaviourSingleton : MonoBehaviour
 			{
 				lock(_lock)
 				{
-					var container = new GameObject("MonoBehaviourSingleton_ClassContainer") as GameObject;
-					mInstance = container.AddComponent<MonoBehaviourSingleton>() as MonoBehaviourSingleton;
+					var container = new GameObject("MonoBehaviourSingleton_ClassContainer");
+					mInstance = container.AddComponent<MonoBehaviourSingleton>();
 				}
 			}
 			return mInstance;

@@ -172,7 +172,6 @@ public class SocialController : MonoBehaviour
 
 	public void ShareTwitter()
 	{	
-		bool isPressed=false;
 		// login check should always come first. If we aren't logged in it will show the login dialog and post the message after
 		// the user logs in successfully
 		if( !TwitterAndroid.isLoggedIn() )

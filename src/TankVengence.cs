@@ -27,7 +27,7 @@ public class TankVengence : MonoBehaviour
 	void Start ()
 	{
 		GameObject gmo = GameObject.Find("Game Manager");
-		gameManager = (GameManager)gmo.GetComponent<GameManager>();
+		gameManager = gmo.GetComponent<GameManager>();
 		
 		target = null;
 		canShoot = true;

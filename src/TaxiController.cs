@@ -15,8 +15,7 @@ public class TaxiController : VehicleController
 		Initialise();
 		
 		// find the headlight flasher
-		GameObject go = gameObject;
-		headlightFlasher = go.GetComponent<HeadlightFlasher>();
+		headlightFlasher = GetComponent<HeadlightFlasher>();
 		
 		gameManager.PlaySound(SOUND.BEEP_BEEP);
 	}

@@ -129,9 +129,9 @@ public class LeaderboardScript : MonoBehaviour
 	{
 		// Data loads on the first frame OpenFeint is ready and logged in. After that it reloads
 		// only through ToggleCategory.
-		if(!initilized && openFeint.isInitialized() && openFeint.isUserLoggedIn())
+		if(!initialized && openFeint.isInitialized() && openFeint.isUserLoggedIn())
 		{
-			initilized = true;
+			initialized = true;
 			GetData (leaderBoardType);
 		}
 		
@@ -168,7 +168,7 @@ public class LeaderboardScript : MonoBehaviour
 		
 	}
 	
-	bool initilized = false;
+	bool initialized = false;
 	
 	//for use in the game manager
 

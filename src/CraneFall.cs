@@ -16,8 +16,8 @@ public class CraneFall : MonoBehaviour {
 	void Start () {
 		// Needs an object named "Game Manager" carrying a GameManager; otherwise this line or
 		// Update throws.
-		GameObject g = GameObject.Find("Game Manager");
-		gameManager = g.GetComponent<GameManager>();
+		GameObject gameManagerObject = GameObject.Find("Game Manager");
+		gameManager = gameManagerObject.GetComponent<GameManager>();
 	}
 	
 	// Update is called once per frame

@@ -45,8 +45,8 @@ public class LaneController : MonoBehaviour
 	
 	void Start () 
 	{
-		GameObject cont = GameObject.Find("Game Manager");
-		gameManager = cont.GetComponent<GameManager>();
+		GameObject gameManagerObject = GameObject.Find("Game Manager");
+		gameManager = gameManagerObject.GetComponent<GameManager>();
 		
 		spawnPoint = this.transform.TransformPoint(new Vector3(-0.5f,-2,0));
 		laneLength = this.transform.localScale.x;

@@ -787,7 +787,6 @@ public class NotificationManager : MonoBehaviour
 		}
 		else
 		{
-			int currency = DallaVo.CurrencyManager.GetCurrency();
 			string message = string.Empty;
 			string nextMessage = string.Empty;
 			message = string.Format("You need more Credits to unlock the {0}! Earn them by playing the game, or simply buy the Unlock All! (Price and confirmation is on the next screen)", itemName);

@@ -97,7 +97,6 @@ public class UIScript_ShopItem : MonoBehaviour
 			}
 			else
 			{
-				int i = CurrencyManager.GetCurrency();
 				string message = string.Empty;
 				string button2 = string.Empty;
 				
